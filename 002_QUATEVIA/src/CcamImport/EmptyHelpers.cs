@@ -1,0 +1,15 @@
+namespace CcamImport;
+
+using System.Runtime.CompilerServices;
+
+internal class EmptyHelpers
+{
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public EmptyHelpers()
+    {
+    }
+
+	static EmptyHelpers()
+	{
+	}
+}
