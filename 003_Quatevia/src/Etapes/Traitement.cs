@@ -881,8 +881,8 @@ namespace Etapes
                 // Déclaration dans le singleton Moteur du numéro FINESS de l'établissement
                 // transmis par le RPSS sélectionné dans Paprica
                 global::Quatevia.Pmsi.Paprica.Metier.Moteur.NoFiness = sFiness;
-                global::Quatevia.Pmsi.Paprica.Properties.Settings.Default.FINESS = sFiness;
-                global::Quatevia.Pmsi.Paprica.Properties.Settings.Default.Save();
+                global::Quatevia.Pmsi.Paprica.Metier.SettingsPaprica.lesSettings.FINESS = sFiness;
+                global::Quatevia.Pmsi.Paprica.Metier.SettingsPaprica.lesSettings.Save();
 
                 sr.Close();
                 return checkFiness.IsMatch(sFiness);

@@ -197,22 +197,22 @@ namespace Quatevia.Pmsi.Paprica
 
             // Restores the last period, year and establishment type saved by Lancer_Traitement. An
             // empty saved index leaves the combo without a selection.
-            cbAnnee.SelectedText = Properties.Settings.Default.AnneeLib;
-            if (!string.IsNullOrEmpty(Properties.Settings.Default.AnneeIndex))
+            cbAnnee.SelectedText = Metier.SettingsPaprica.lesSettings.AnneeLib;
+            if (!string.IsNullOrEmpty(Metier.SettingsPaprica.lesSettings.AnneeIndex))
             {
-                cbAnnee.SelectedIndex = Convert.ToInt32(Properties.Settings.Default.AnneeIndex);
+                cbAnnee.SelectedIndex = Convert.ToInt32(Metier.SettingsPaprica.lesSettings.AnneeIndex);
             }
-            cbPeriode.SelectedText = Properties.Settings.Default.PeriodeLib;
-            if (!string.IsNullOrEmpty(Properties.Settings.Default.PeriodeIndex))
+            cbPeriode.SelectedText = Metier.SettingsPaprica.lesSettings.PeriodeLib;
+            if (!string.IsNullOrEmpty(Metier.SettingsPaprica.lesSettings.PeriodeIndex))
             {
-                cbPeriode.SelectedIndex = Convert.ToInt32(Properties.Settings.Default.PeriodeIndex);
+                cbPeriode.SelectedIndex = Convert.ToInt32(Metier.SettingsPaprica.lesSettings.PeriodeIndex);
             }
 
-            if (Properties.Settings.Default.TypeEtablissement == rbOQN.Text)
+            if (Metier.SettingsPaprica.lesSettings.TypeEtablissement == rbOQN.Text)
             {
                 rbOQN.Checked = true;
             }
-            else if (Properties.Settings.Default.TypeEtablissement == rbDGF.Text)
+            else if (Metier.SettingsPaprica.lesSettings.TypeEtablissement == rbDGF.Text)
             {
                 rbDGF.Checked = true;
             }
@@ -220,7 +220,7 @@ namespace Quatevia.Pmsi.Paprica
             this.Text = string.Empty;
             // The title shows the FINESS held in the settings, which RechercheFinessFichierRPSS
             // can update when an RPSS file is chosen.
-            this.Text = "PAPRICA " + Application.ProductVersion + " [" + Properties.Settings.Default.FINESS + "]";
+            this.Text = "PAPRICA " + Application.ProductVersion + " [" + Metier.SettingsPaprica.lesSettings.FINESS + "]";
 		}
 
 		/// <summary>
@@ -242,7 +242,7 @@ namespace Quatevia.Pmsi.Paprica
             if (cTraitement.RechercheFinessFichierRPSS(ztPathRs.Text, rbDGF.Checked, rbOQN.Checked))
             {
                 this.Text = string.Empty;
-                this.Text = "PAPRICA " + Application.ProductVersion + " [" + Properties.Settings.Default.FINESS + "]";
+                this.Text = "PAPRICA " + Application.ProductVersion + " [" + Metier.SettingsPaprica.lesSettings.FINESS + "]";
                 sbEtape.Text = "Renseignement des fichiers en entrée de traitement";
             }
 
@@ -302,20 +302,20 @@ namespace Quatevia.Pmsi.Paprica
         {
             // Settings are saved before any check, so the choices persist even when the run is
             // refused.
-            Properties.Settings.Default.PeriodeLib = cbPeriode.Text;
-            Properties.Settings.Default.AnneeLib = cbAnnee.Text;
+            Metier.SettingsPaprica.lesSettings.PeriodeLib = cbPeriode.Text;
+            Metier.SettingsPaprica.lesSettings.AnneeLib = cbAnnee.Text;
             if (rbDGF.Checked)
             {
-                Properties.Settings.Default.TypeEtablissement = rbDGF.Text;
+                Metier.SettingsPaprica.lesSettings.TypeEtablissement = rbDGF.Text;
             }
             else if (rbOQN.Checked)
             {
-                Properties.Settings.Default.TypeEtablissement = rbOQN.Text;
+                Metier.SettingsPaprica.lesSettings.TypeEtablissement = rbOQN.Text;
             }
 
-            Properties.Settings.Default.AnneeIndex = cbAnnee.SelectedIndex.ToString();
-            Properties.Settings.Default.PeriodeIndex = cbPeriode.SelectedIndex.ToString();
-            Properties.Settings.Default.Save();
+            Metier.SettingsPaprica.lesSettings.AnneeIndex = cbAnnee.SelectedIndex.ToString();
+            Metier.SettingsPaprica.lesSettings.PeriodeIndex = cbPeriode.SelectedIndex.ToString();
+            Metier.SettingsPaprica.lesSettings.Save();
 
             Etapes.Traitement cTraitement = new Etapes.Traitement();
 
@@ -351,7 +351,7 @@ namespace Quatevia.Pmsi.Paprica
                 cTraitement.SuppressionFichiersTraitementPrecedent();
 
                 sbEtape.Text = "Epuration du fichier d'entrée...";
-                vFinessHorsEntete = Properties.Settings.Default.FINESS;
+                vFinessHorsEntete = Metier.SettingsPaprica.lesSettings.FINESS;
                 // Only a null FINESS stops the run here. An empty string goes on to the epuration
                 // step.
                 if (vFinessHorsEntete == null)
@@ -363,10 +363,10 @@ namespace Quatevia.Pmsi.Paprica
 
                 // mémorisation de la période et de l'année du traitement
                 Metier.Moteur.Periode = Convert.ToString((cbPeriode.SelectedIndex + 1) % 13);
-                Metier.Moteur.Annee = Properties.Settings.Default.AnneeLib;
+                Metier.Moteur.Annee = Metier.SettingsPaprica.lesSettings.AnneeLib;
 
                 // Phase préliminaire : création du fichier epuré
-                controleRPSSNbErr = cTraitement.CreaFicEpur(ztPathRs.Text, vFinessHorsEntete, rbDGF.Checked, rbOQN.Checked, ((cbPeriode.SelectedIndex + 1) % 13), Convert.ToInt32(Properties.Settings.Default.AnneeLib));
+                controleRPSSNbErr = cTraitement.CreaFicEpur(ztPathRs.Text, vFinessHorsEntete, rbDGF.Checked, rbOQN.Checked, ((cbPeriode.SelectedIndex + 1) % 13), Convert.ToInt32(Metier.SettingsPaprica.lesSettings.AnneeLib));
 
 
                 if ((Utilite.Util.ExisteFichier(ztPathRs.Text)) && (controleRPSSNbErr != -1))  // s'il existe un e_FichRss
@@ -477,7 +477,7 @@ namespace Quatevia.Pmsi.Paprica
                                     // PeriodeIndex from the settings is passed here, while
                                     // CreaFicEpur received the combo-derived period. Both come
                                     // from the same selection after the Save above.
-                                    if (cTraitement.AppelPAPRICA(cTraitement.g_FicRs, Convert.ToInt32(Properties.Settings.Default.PeriodeIndex), Properties.Settings.Default.AnneeLib))
+                                    if (cTraitement.AppelPAPRICA(cTraitement.g_FicRs, Convert.ToInt32(Metier.SettingsPaprica.lesSettings.PeriodeIndex), Metier.SettingsPaprica.lesSettings.AnneeLib))
                                     {
                                         Cursor = System.Windows.Forms.Cursors.AppStarting;
                                         // Report menus check this flag before opening the PAPRICA
@@ -520,10 +520,9 @@ namespace Quatevia.Pmsi.Paprica
                                                         // comes from paprica.ini, next to the executable.
                                                         pRapOut = config.IniReadValue("PAPRICA", "FicRAPSSsor");
 
-                                                        // The period is sent as SelectedIndex + 1 without
-                                                        // the % 13 mapping, so the test entry arrives as its
-                                                        // raw position + 1 rather than 0.
-                                                        if (cTraitement.TraiteFichiersComplementaires(nomFicResult, pRapOut, ztPathMed.Text, vFinessHorsEntete, Properties.Settings.Default.AnneeLib, Convert.ToString(cbPeriode.SelectedIndex + 1)))
+                                                        // The period is sent with the same % 13 mapping as
+                                                        // CreaFicEpur, so the test entry arrives as 0.
+                                                        if (cTraitement.TraiteFichiersComplementaires(nomFicResult, pRapOut, ztPathMed.Text, vFinessHorsEntete, Metier.SettingsPaprica.lesSettings.AnneeLib, Convert.ToString((cbPeriode.SelectedIndex + 1) % 13)))
                                                         {
                                                             cTraitement.FicRPSSIni = ztPathRs.Text;
 
@@ -890,22 +889,22 @@ namespace Quatevia.Pmsi.Paprica
             // The test entry is stored as index 0. Other entries keep their position.
             if (cbIndex.ToString() == Cst.Globales.periodeTest)
             {
-                Properties.Settings.Default.PeriodeIndex = "0";
+                Metier.SettingsPaprica.lesSettings.PeriodeIndex = "0";
             }
             else
             {
-                Properties.Settings.Default.PeriodeIndex = cbPeriode.SelectedIndex.ToString();
+                Metier.SettingsPaprica.lesSettings.PeriodeIndex = cbPeriode.SelectedIndex.ToString();
             }
 
-            Properties.Settings.Default.PeriodeLib = cbPeriode.SelectedItem.ToString();
+            Metier.SettingsPaprica.lesSettings.PeriodeLib = cbPeriode.SelectedItem.ToString();
         }
 
         private void cbAnnee_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            Properties.Settings.Default.AnneeLib = cbAnnee.SelectedItem.ToString();
+            Metier.SettingsPaprica.lesSettings.AnneeLib = cbAnnee.SelectedItem.ToString();
             // AnneeIndex receives the item text, not its position. Load converts it back with
             // Convert.ToInt32 and uses it as SelectedIndex.
-            Properties.Settings.Default.AnneeIndex = cbAnnee.SelectedItem.ToString();
+            Metier.SettingsPaprica.lesSettings.AnneeIndex = cbAnnee.SelectedItem.ToString();
         }
 
         private void btAide_Click(object sender, System.EventArgs e)
@@ -939,7 +938,7 @@ namespace Quatevia.Pmsi.Paprica
         {
 			Etapes.Traitement cTraitement = new Etapes.Traitement();
 
-            Properties.Settings.Default.TypeEtablissement = sTypeEtbt;
+            Metier.SettingsPaprica.lesSettings.TypeEtablissement = sTypeEtbt;
 
             if ((Utilite.Util.ExisteFichier(ztPathRs.Text)) && (!cTraitement.RechercheFinessFichierRPSS(ztPathRs.Text, rbDGF.Checked, rbOQN.Checked)))
             {
@@ -981,12 +980,12 @@ namespace Quatevia.Pmsi.Paprica
             string nomTransfert;
             try
             {
-                rebutMois = Convert.ToString(Convert.ToInt32(Properties.Settings.Default.PeriodeIndex) + 1);
+                rebutMois = Convert.ToString(Convert.ToInt32(Metier.SettingsPaprica.lesSettings.PeriodeIndex) + 1);
                 if (rebutMois == "13")
                 {
                     rebutMois = "0";
                 }
-                nomTransfert = Properties.Settings.Default.FINESS + '.' + Properties.Settings.Default.AnneeLib + '.' + rebutMois;
+                nomTransfert = Metier.SettingsPaprica.lesSettings.FINESS + '.' + Metier.SettingsPaprica.lesSettings.AnneeLib + '.' + rebutMois;
             }
             catch
             {
@@ -1457,6 +1456,7 @@ namespace Quatevia.Pmsi.Paprica
             this.mnuFermer.Name = "mnuFermer";
             this.mnuFermer.Size = new System.Drawing.Size(108, 22);
             this.mnuFermer.Text = "Fermer";
+            this.mnuFermer.Click += new System.EventHandler(this.btRet_Click);
             // 
             // mnuVisualisation
             // 
@@ -1593,7 +1593,7 @@ namespace Quatevia.Pmsi.Paprica
             this.aProposToolStripMenuItem.Name = "aProposToolStripMenuItem";
             this.aProposToolStripMenuItem.Size = new System.Drawing.Size(164, 22);
             this.aProposToolStripMenuItem.Text = "A propos";
-            this.aProposToolStripMenuItem.Click += new System.EventHandler(this.btAide_Click);
+            this.aProposToolStripMenuItem.Click += new System.EventHandler(this.menuItem2_Click);
             // 
             // manuelDutilisationToolStripMenuItem
             // 
@@ -1809,6 +1809,7 @@ namespace Quatevia.Pmsi.Paprica
             this.rbOQN.TabStop = true;
             this.rbOQN.Text = "ex OQN";
             this.rbOQN.UseVisualStyleBackColor = true;
+            this.rbOQN.CheckedChanged += new System.EventHandler(this.rbOQN_CheckedChanged);
             // 
             // rbDGF
             // 
@@ -1820,6 +1821,7 @@ namespace Quatevia.Pmsi.Paprica
             this.rbDGF.TabStop = true;
             this.rbDGF.Text = "ex DGF";
             this.rbDGF.UseVisualStyleBackColor = true;
+            this.rbDGF.CheckedChanged += new System.EventHandler(this.rbDGF_CheckedChanged);
             // 
             // grbPeriodeTraitement
             // 
@@ -2113,6 +2115,8 @@ namespace Quatevia.Pmsi.Paprica
             // 
             // statusStrip1
             // 
+            this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.sbEtape});
             this.statusStrip1.Location = new System.Drawing.Point(0, 652);
             this.statusStrip1.Name = "statusStrip1";
             this.statusStrip1.Size = new System.Drawing.Size(686, 22);

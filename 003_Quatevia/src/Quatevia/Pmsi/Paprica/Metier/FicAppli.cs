@@ -1,6 +1,5 @@
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Clic;
-using Quatevia.Pmsi.Paprica.Utilite;
+using Utilite;
 
 namespace Quatevia.Pmsi.Paprica.Metier
 {

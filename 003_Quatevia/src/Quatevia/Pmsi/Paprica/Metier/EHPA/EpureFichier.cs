@@ -43,7 +43,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                         // fichier en entrée
                         FicAppli.ConvEHPA.ficImportEpure, // fichier résultat
                         FicAppli.ConvEHPA.ficLogEpure, // log
-                        true, tailleLigneEntree, tailleLigneSortie, out iNbLgEpureOK, out iNbLgEpureKO, out iNbLgEpureTotal);
+                        true, tailleLigneEntree, tailleLigneSortie, ref iNbLgEpureOK, ref iNbLgEpureKO, ref iNbLgEpureTotal);
                 }
             catch (Exception myException)
             {

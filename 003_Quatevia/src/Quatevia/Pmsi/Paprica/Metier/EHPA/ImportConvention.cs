@@ -3,10 +3,9 @@ using System.IO;
 using System.Text;
 using System.Data;
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Utilite;
+using Utilite;
 using QUATEVIA.API.PP.UTILS.BD;
 using Cst = Quatevia.Pmsi.Paprica.Cst;
-using FichierSortie = Quatevia.Pmsi.Paprica.FichierSortie;
 namespace Quatevia.Pmsi.Paprica.Metier.EHPA
 {
 	/// <summary>
