@@ -1202,8 +1202,8 @@ namespace Etapes
                     SwSsp.WriteLine("OUTPUTFILE(" + sOutput + ")");
                     SwSsp.WriteLine("FILETYPE(DELIMITED," + '"' + "0x00" + '"' + " ," + '"' + "0x0D,0x0A" + '"' + ")");
                     SwSsp.WriteLine("KEY(String,ASC,0,41,20)");
-                    SwSsp.WriteLine("KEY(String,ASC,0,95,2)");
-                    SwSsp.WriteLine("KEY(String,ASC,0,132,3)");
+                    SwSsp.WriteLine("KEY(String,ASC,0,105,2)");
+                    SwSsp.WriteLine("KEY(String,ASC,0,210,3)");
                 }
                 catch
                 {

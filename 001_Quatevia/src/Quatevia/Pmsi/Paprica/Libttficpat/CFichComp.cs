@@ -214,10 +214,10 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
 									acc.doREQ_ACT("UPDATE RAPSS_ADM SET DATEFINSSEQ='01/01/2053' WHERE NOT ISDATE(DATEFINSSEQ)");
 
 									// Ajouter des index
-									acc.doREQ_ACT("CREATE INDEX idx1 ON RSS_ADM(NOSEJ) WITH IGNORE NULL");
-									acc.doREQ_ACT("CREATE INDEX idx2 ON RSS_ADM(NOSEQ) WITH IGNORE NULL");
-									acc.doREQ_ACT("CREATE INDEX idx3 ON RSS_ADM(NOSEQUENCE) WITH IGNORE NULL");
-									acc.doREQ_ACT("CREATE INDEX idx4 ON RSS_ADM(NOSSEQ) WITH IGNORE NULL");
+									acc.doREQ_ACT("CREATE INDEX idx1 ON RAPSS_ADM(NOSEJ) WITH IGNORE NULL");
+									acc.doREQ_ACT("CREATE INDEX idx2 ON RAPSS_ADM(NOSEQ) WITH IGNORE NULL");
+									acc.doREQ_ACT("CREATE INDEX idx3 ON RAPSS_ADM(NOSEQUENCE) WITH IGNORE NULL");
+									acc.doREQ_ACT("CREATE INDEX idx4 ON RAPSS_ADM(NOSSEQ) WITH IGNORE NULL");
 								}
 								else
 								{
@@ -322,7 +322,7 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
 								// Dates are reversed to YYYYMMDD before comparing numerically, for
 								// example 15/03/2009 becomes 20090315; marker rows are excluded
 								// from the filter so they can be reported in the log.
-								sqlreq = sqlreq + " CLNG(RIGHT(DATEDEB,4) + MID(DATEDEB,4,2) + LEFT(DATEDEB,2) )>" + dateFin + ")";
+								sqlreq = sqlreq + " CLNG(RIGHT(DATEDEB,4) + MID(DATEDEB,4,2) + LEFT(DATEDEB,2) )>" + dateFin;
 								acc.doREQ_ACT(sqlreq);						
 								//CHERCHER LE NORSS CORRESPONDANT A LA DATE D'ADMINISTRATION 
 								//AJOUTER DES INDEX P/R A NOSEJ

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Outils;
-using Quatevia.Pmsi.Paprica.Utilite;
+using Utilite;
 
 namespace Quatevia.Pmsi.Paprica.Metier.Controle
 {
@@ -32,21 +31,21 @@ namespace Quatevia.Pmsi.Paprica.Metier.Controle
 					if ( formatDuFichier == s ) 
 					{
 						lecteurDeFichierRPSS.Close();
-						Moteur.BooleenFicRpssAuBonFormat = true ;
+						Moteur.FicRpssAuBonFormat = true ;
 						return true;
 					}
 				}
 
 				lecteurDeFichierRPSS.Close();
 
-				Moteur.BooleenFicRpssAuBonFormat = false ;
+				Moteur.FicRpssAuBonFormat = false ;
 				return formatEstTrouve ;
 
 			}
 				
 			catch
 			{				
-				Moteur.BooleenFicRpssAuBonFormat = false ;
+				Moteur.FicRpssAuBonFormat = false ;
 				return false ;
 			}
 		}

@@ -1,0 +1,44 @@
+using System.IO;
+using System.Windows.Forms;
+using Quatevia.Pmsi.Paprica.Metier;
+
+namespace Paprica.Tests
+{
+	/// <summary>
+	/// Préparation commune : les tests tournent depuis out/, comme le programme installé.
+	/// </summary>
+	internal static class Outils
+	{
+		public const string Finess = "310000001";
+		public const string NomTraitement = "310000001.2009.1";
+
+		public static string App
+		{
+			get { return Application.StartupPath; }
+		}
+
+		/// <summary>
+		/// Chemin d'un fichier de tests/data (copié dans out/tests_data par la construction des tests).
+		/// </summary>
+		public static string Donnee(string nom)
+		{
+			return Path.Combine(App, "tests_data", nom);
+		}
+
+		/// <summary>
+		/// Etat de départ d'un traitement : base, réglages et indicateurs comme après le démarrage.
+		/// </summary>
+		public static Etapes.Traitement Preparer(string periodeIndex)
+		{
+			Moteur.FichierBddPaprica = Path.Combine(App, "sys", "bd", "paprica.mdb");
+			Moteur.ReinitIndicateursConvEHPA();
+			SettingsPaprica.lesSettings.FINESS = Finess;
+			SettingsPaprica.lesSettings.AnneeLib = "2009";
+			SettingsPaprica.lesSettings.PeriodeIndex = periodeIndex;
+			Etapes.Traitement t = new Etapes.Traitement();
+			t.CreationRepertoiresTravail();
+			t.SuppressionFichiersTraitementPrecedent();
+			return t;
+		}
+	}
+}
