@@ -16,7 +16,9 @@ namespace EPop
         /// </summary>
         private static int Main(string[] args)
         {
-            string sRepEpop = AppDomain.CurrentDomain.BaseDirectory;
+            // Lancé par paprica avec un chemin à la manière de Windows : le dossier se lit une fois
+            // les \ remis en séparateurs du système
+            string sRepEpop = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar));
             string sLog = Path.Combine(sRepEpop, "e-POP.log");
             try
             {
