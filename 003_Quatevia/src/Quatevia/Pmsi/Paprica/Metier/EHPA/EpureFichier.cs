@@ -21,9 +21,10 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
         /// <returns></returns>
         public static bool CreerFichier()
         {
-            long iNbLgEpureOK = 0;
-            long iNbLgEpureKO = 0;
-            long iNbLgEpureTotal = 0;
+            // compteurs rendus par any2ansi : lignes lues, lignes trop courtes, lignes trop longues
+            long iNbLgLues = 0;
+            long iNbLgCourtes = 0;
+            long iNbLgLongues = 0;
 
             int tailleLigneEntree = 0;
             int tailleLigneSortie = 0;
@@ -43,7 +44,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                         // fichier en entrée
                         FicAppli.ConvEHPA.ficImportEpure, // fichier résultat
                         FicAppli.ConvEHPA.ficLogEpure, // log
-                        true, tailleLigneEntree, tailleLigneSortie, ref iNbLgEpureOK, ref iNbLgEpureKO, ref iNbLgEpureTotal);
+                        true, tailleLigneEntree, tailleLigneSortie, ref iNbLgLues, ref iNbLgCourtes, ref iNbLgLongues);
                 }
             catch (Exception myException)
             {
@@ -55,9 +56,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
             }
 
 
-            // The import is refused when no line is valid, and also when every line is valid (OK
-            // equals total); only a partly valid file goes on.
-            if (iNbLgEpureOK == 0 || iNbLgEpureOK == iNbLgEpureTotal)
+            // L'import est refusé quand aucune ligne n'a la longueur attendue (fichier vide compris).
+            if (iNbLgLues == iNbLgCourtes + iNbLgLongues)
             {
                 Moteur.OKpourImportConvEHPA = false;
                 string sMessErr;

@@ -318,11 +318,13 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
 						}
 					}
 				}
+				//puis de la table de travail, pour que les contrôles suivants ne les voient plus
+				monAccesBD.doREQ_ACT("DELETE * FROM CONV_EHPA_WKS WHERE FINESS NOT IN (SELECT FINESS FROM CONV_EHPA_IMPORT WHERE FINESS IS NOT NULL)");
 				return true;
 			}
 			catch(Exception e)
 			{
-				msg="Problème lors de la vérification des forfaits de soins des conventions EHPA.";
+				msg="Problème lors de la vérification des N° FINESS des conventions EHPA.";
 				msg=msg+Environment.NewLine+Environment.NewLine+e.Message;
 				MessageBox.Show(msg,"Paprica - Import des conventions EHPA",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
 				return false;
@@ -373,6 +375,9 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                     enrEcr[2].ToString(), 
                     enrEcr[3].ToString());
                 }
+
+                //puis de la table de travail, pour que les contrôles des dates ne les voient plus
+                monAccesBD.doREQ_ACT("DELETE * FROM CONV_EHPA_WKS WHERE FORFAITSOINS NOT IN ('0','1') OR FORFAITSOINS IS NULL");
 
                 return true;
             }
@@ -471,8 +476,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                     }
                     if (errFormatDate == true)
                     {
-                        // Rows with a bad format are removed only from the work table here. The
-                        // ordering step that follows runs its CLNG conversion on the import table.
+                        // Rows with a bad format are removed from the work table here, then from the
+                        // import table after the loop, so they never reach CONV_EHPA.
                         req = "DELETE * FROM CONV_EHPA_WKS WHERE ";
                         req = req + "FINESS = '" + EchapperSql(enrEcr[0].ToString()) + "' and ";
                         req = req + "FORFAITSOINS = '" + EchapperSql(enrEcr[1].ToString()) + "' and ";
@@ -488,6 +493,10 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                 }
 
 
+                // Les deux tables ont subi les mêmes contrôles : ce qui manque à la table de
+                // travail est une ligne aux dates non valides
+                monAccesBD.doREQ_ACT("DELETE * FROM CONV_EHPA_IMPORT WHERE NOT EXISTS (SELECT * FROM CONV_EHPA_WKS WHERE CONV_EHPA_WKS.FINESS = CONV_EHPA_IMPORT.FINESS AND CONV_EHPA_WKS.FORFAITSOINS = CONV_EHPA_IMPORT.FORFAITSOINS AND CONV_EHPA_WKS.DATEDEB = CONV_EHPA_IMPORT.DATEDEB AND CONV_EHPA_WKS.DATEFIN = CONV_EHPA_IMPORT.DATEFIN)");
+
                 fFicERR.WriteLine();
                 //3.1 Vérifier les dates de début > dates de fin et suppression des enregistrements corrrespondatns
                 fFicERR.WriteLine("-------------------------------------------------------------------------");
@@ -498,8 +507,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.EHPA
                 req = "DELETE * FROM CONV_EHPA_IMPORT WHERE ";
                 // Rearranging DDMMYYYY into YYYYMMDD makes the numbers sort in date order. For
                 // example, 15032021 becomes 20210315, which can be compared as a plain integer.
-                // This step relies on the format check above having removed rows whose dates do
-                // not convert.
+                // This step relies on the format check above having removed, from both tables,
+                // rows whose dates do not convert.
                 date1 ="(CLNG(RIGHT(DATEDEB,4) + MID(DATEDEB,3,2) + LEFT(DATEDEB,2))) >";
                 date1 += "(CLNG(RIGHT(DATEFIN,4) + MID(DATEFIN,3,2) + LEFT(DATEFIN,2)))";
                 req += date1;
