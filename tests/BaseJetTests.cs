@@ -1,0 +1,87 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using Xunit;
+using QUATEVIA.API.PP.UTILS.BD;
+using Quatevia.Pmsi.Paprica.Libttficpat;
+using Quatevia.Pmsi.Paprica.Metier;
+
+namespace Paprica.Tests
+{
+	/// <summary>
+	/// Code du premier commit qui repose sur la base Jet (remplaçant SQLite) : UtilBDD et les
+	/// tables des médicaments de CFichComp, chargées par AccesBD.ImporterFichier.
+	/// </summary>
+	public class BaseJetTests
+	{
+		// Répertoire de sortie des fichiers intermédiaires, écrit comme le programme l'écrit
+		private static string RepSortie()
+		{
+			Directory.CreateDirectory(Path.Combine(Outils.App, "fichComp", "Out"));
+			return Outils.App + "\\fichComp\\Out\\";
+		}
+
+		private static string Fmt(string nom)
+		{
+			return Path.Combine(Outils.App, "sys", "fmt", nom);
+		}
+
+		[Fact]
+		public void TableCorrespondance_DatesEntreeEtTableVide()
+		{
+			Outils.Preparer("0");
+			string rep = RepSortie();
+			CFichComp fc = new CFichComp(Moteur.ProviderBddPaprica);
+			Assert.Equal(0, fc.CreerTabCor(Outils.Donnee("jet_nosej.txt"), Fmt("nosej_noseq.fmt"), rep));
+
+			// RIGHT$('00000000'+DATENT,8) complète 1012009, LEFT$/MID$/RIGHT$ forment jj/mm/aaaa,
+			// ISDATE('31/02/2009') est faux : la date de remplacement 01/01/2053 est mise
+			DataTable dt = new AccesBD(Moteur.ProviderBddPaprica).doREQ_SEL_DT("SELECT NOSEJ, NOSEQ, DATENT FROM NOSEJ_NOSEQ ORDER BY NOSEJ", "T");
+			Assert.Equal(new[] {
+				"SEJ00000000000000001;00001;20/12/2008",
+				"SEJ00000000000000002;00002;01/01/2009",
+				"SEJ00000000000000003;00003;01/01/2053" },
+				dt.Rows.Cast<DataRow>().Select(r => r["NOSEJ"] + ";" + r["NOSEQ"] + ";" + r["DATENT"]));
+			Assert.True(new UtilBDD().VerifierTableNonVide("NOSEJ_NOSEQ"));
+
+			// Un fichier sans séjour recrée la table vide, que VerifierTableNonVide voit vide
+			string vide = Path.Combine(Outils.App, "fichComp", "Out", "nosej_vide.txt");
+			File.WriteAllText(vide, "");
+			Assert.Equal(0, fc.CreerTabCor(vide, Fmt("nosej_noseq.fmt"), rep));
+			Assert.False(new UtilBDD().VerifierTableNonVide("NOSEJ_NOSEQ"));
+		}
+
+		[Fact]
+		public void Medicaments_SeulesLesLignesValidesDeLaPeriodeSontExportees()
+		{
+			Outils.Preparer("0");
+			string rep = RepSortie();
+			CFichComp fc = new CFichComp(Moteur.ProviderBddPaprica);
+			Assert.Equal(0, fc.CreerTabCor(Outils.Donnee("jet_nosej.txt"), Fmt("nosej_noseq.fmt"), rep));
+			Assert.Equal(0, fc.Creer_RAPSS_Admin(Outils.Donnee("jet_sseq.txt"), Fmt("rapss_nosej_sseq.fmt"), rep));
+			Assert.Equal(0, fc.tt_MED(Outils.Finess, "2009", "1", Outils.Donnee("med.txt"), Fmt("med_pat.fmt"), rep));
+
+			// Lignes 1 et 2 de med.txt : séquence et sous-séquence dont les dates (CLNG) couvrent
+			// l'administration, délai CVDate(administration) - CVDate(entrée) en jours (entrée le
+			// 20/12/2008, et complétée à 01/01/2009 pour le séjour 2), mois et année par Mid$
+			string fin = "1" + new string(' ', 30);
+			Assert.Equal(new[] {
+				"310000001" + "06" + "2009" + "01" + "00001" + "0001" + "0001" + "000001" + "9000001  " + "0000000002" + "0000000150" + "01" + "2009" + "0021" + fin,
+				"310000001" + "06" + "2009" + "01" + "00002" + "0001" + "0002" + "000001" + "9000002  " + "0000000001" + "0000000080" + "01" + "2009" + "0019" + fin },
+				File.ReadAllLines(rep + "med_pat_exp.txt"));
+
+			// Non exportées, au journal : montant non entier (INSTR/ISNUMERIC), administration
+			// après la fin de la période (DELETE * ... CLNG(...)>20090131), UCD absent de LISTE_UCD
+			Assert.Equal(new[] {
+				"310000001;SEJ00000000000000001;9000001;2;12.5;20012009",
+				"310000001;SEJ00000000000000001;9999999;1;80;12012009",
+				"310000001;SEJ00000000000000002;9000001;1;80;10022009" },
+				File.ReadAllLines(rep + "med_pat.log.txt").Where(l => l.StartsWith(Outils.Finess + ";")).OrderBy(l => l));
+
+			// La ligne de longueur fausse est écartée avant l'import, dans med_ansi.log.txt
+			string[] rejets = File.ReadAllLines(rep + "med_ansi.log.txt");
+			Assert.Single(rejets);
+			Assert.EndsWith(File.ReadAllLines(Outils.Donnee("med.txt"))[5], rejets[0]);
+		}
+	}
+}
