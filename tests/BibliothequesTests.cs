@@ -12,34 +12,24 @@ namespace Paprica.Tests
 	/// </summary>
 	public class BibliothequesTests
 	{
-		private static string[] Lignes(string donnee)
-		{
-			return File.ReadAllLines(Outils.Donnee(donnee));
-		}
-
-		private static string Wks(string nom)
-		{
-			return Path.Combine(Outils.App, "wks", nom);
-		}
-
 		[Fact]
 		public void Epuration_GardeLeFinessLaPeriodeEtLAnnee()
 		{
 			Etapes.Traitement t = Outils.Preparer("0");
 			string f = Outils.Donnee("bib_rpss_epur.txt");
-			string[] e = Lignes("bib_rpss_epur.txt");
+			string[] e = Outils.Lignes("bib_rpss_epur.txt");
 
 			// ex-DGF : FINESS en colonne 3 ; rejetés : autre FINESS, sortie en février (période 1),
 			// sortie en 2008 ; le nombre de rejets est rendu, les lignes rejetées sont au journal
 			Assert.Equal(3, t.CreaFicEpur(f, Outils.Finess, true, false, 1, 2009));
-			Assert.Equal(new[] { e[0] }, File.ReadAllLines(Wks("fic_entree.bis.txt")));
-			string journal = File.ReadAllText(Wks("LignefichierErr.log.txt"));
+			Assert.Equal(new[] { e[0] }, File.ReadAllLines(Outils.Wks("fic_entree.bis.txt")));
+			string journal = File.ReadAllText(Outils.Wks("LignefichierErr.log.txt"));
 			Assert.DoesNotContain(e[0], journal);
 			Assert.All(e.Skip(1), l => Assert.Contains(l, journal));
 
 			// ex-OQN : FINESS en colonne 12
 			Assert.Equal(3, t.CreaFicEpur(f, Outils.Finess, false, true, 1, 2009));
-			Assert.Equal(new[] { e[1] }, File.ReadAllLines(Wks("fic_entree.bis.txt")));
+			Assert.Equal(new[] { e[1] }, File.ReadAllLines(Outils.Wks("fic_entree.bis.txt")));
 
 			// Aucune ligne gardée : -1, le traitement s'arrête
 			Assert.Equal(-1, t.CreaFicEpur(f, "750000002", true, false, 1, 2009));
@@ -52,7 +42,7 @@ namespace Paprica.Tests
 
 			// Séjour 1 : séquences 01 puis 03 ; séjour 2 : 01 puis 02, en ordre
 			Assert.Equal(4, t.ControlRpss(Outils.Donnee("bib_rpss_seq.txt"), Outils.NomTraitement));
-			string html = File.ReadAllText(Wks("ctrl_ench_rpss.log.html"));
+			string html = File.ReadAllText(Outils.Wks("ctrl_ench_rpss.log.html"));
 			Assert.Contains("SEJ00000000000000001", html);
 			Assert.DoesNotContain("SEJ00000000000000002", html);
 			Assert.Contains("SEJ00000000000000001", File.ReadAllText(Path.Combine(Outils.App, "rapss", Outils.NomTraitement + ".ctl")));
@@ -62,7 +52,7 @@ namespace Paprica.Tests
 		public void AnoPmsi_FusionAnoHospHospPmsiPuisFormat4()
 		{
 			Etapes.Traitement t = Outils.Preparer("0");
-			string[] a = Lignes("bib_anohosp.txt");
+			string[] a = Outils.Lignes("bib_anohosp.txt");
 			t.g_Ano = Outils.Donnee("bib_anohosp.txt");
 			t.g_Hosp = Outils.Donnee("hosppmsi.txt");
 			Assert.True(t.CreaAnoPmsi());
@@ -71,16 +61,16 @@ namespace Paprica.Tests
 			string[] anoPmsi = {
 				a[1].Substring(0, 22) + "SEJ00000000000000001" + a[1].Substring(22, 15) + a[1].Substring(57),
 				a[0].Substring(0, 22) + "SEJ00000000000000002" + a[0].Substring(22, 15) + a[0].Substring(57) };
-			Assert.Equal(anoPmsi, File.ReadAllLines(Wks("ANO-PMSI.$$$")));
+			Assert.Equal(anoPmsi, File.ReadAllLines(Outils.Wks("ANO-PMSI.$$$")));
 
 			// Format 4 : "0" inséré en 48, et après l'indicateur (64) "$" s'il vaut 0, "£" sinon
 			Assert.Equal(new[] {
 				anoPmsi[0].Insert(65, "$").Insert(48, "0"),
 				anoPmsi[1].Insert(65, "£").Insert(48, "0") },
-				File.ReadAllLines(Wks("ano.fmt4")));
+				File.ReadAllLines(Outils.Wks("ano.fmt4")));
 
 			// L'ANO-HOSP sans HOSP-PMSI va au journal d'erreurs du chaînage
-			Assert.Contains(a[2], File.ReadAllText(Wks("etape1.err")));
+			Assert.Contains(a[2], File.ReadAllText(Outils.Wks("etape1.err")));
 		}
 
 		[Fact]
@@ -88,14 +78,14 @@ namespace Paprica.Tests
 		{
 			Etapes.Traitement t = Outils.Preparer("0");
 			string nom = Outils.NomTraitement;
-			string sauvout = Wks("sauvout");
+			string sauvout = Outils.Wks("sauvout");
 			if (Directory.Exists(sauvout)) Directory.Delete(sauvout, true);
 			Directory.CreateDirectory(sauvout);
 			foreach (string ext in new[] { ".rapss", ".ano", ".ctl", ".log.txt" })
 			{
 				File.WriteAllText(Path.Combine(sauvout, nom + ext), "contenu " + ext);
 			}
-			File.WriteAllText(Wks("sgndatim.ver"), "contenu sgndatim");
+			File.WriteAllText(Outils.Wks("sgndatim.ver"), "contenu sgndatim");
 			Assert.True(t.CreaZipEpop2(nom, true, false, "ID-ARCHIVE"));
 
 			using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(Outils.App, "export", nom + ".ano_rapss.zip")))

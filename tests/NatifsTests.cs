@@ -11,21 +11,11 @@ namespace Paprica.Tests
 	/// </summary>
 	public class NatifsTests
 	{
-		private static string[] Lignes(string donnee)
-		{
-			return File.ReadAllLines(Outils.Donnee(donnee));
-		}
-
-		private static string Wks(string nom)
-		{
-			return Path.Combine(Outils.App, "wks", nom);
-		}
-
 		[Fact]
 		public void TriEntree_ParSejourSequenceSousSequence()
 		{
 			Etapes.Traitement t = Outils.Preparer("0");
-			string[] e = Lignes("natif_rpss_tri.txt");
+			string[] e = Outils.Lignes("natif_rpss_tri.txt");
 			Assert.Equal(0, t.CreaFicEpur(Outils.Donnee("natif_rpss_tri.txt"), Outils.Finess, true, false, 1, 2009));
 
 			// Clés séjour (41, 20), séquence (105, 2), sous-séquence (210, 3) : le reste de la ligne
@@ -37,18 +27,18 @@ namespace Paprica.Tests
 		public void TriAnoPmsi_DoublonsDeSejourAuJournal()
 		{
 			Etapes.Traitement t = Outils.Preparer("0");
-			string[] e = Lignes("natif_anopmsi.txt");
-			File.Copy(Outils.Donnee("natif_anopmsi.txt"), Wks("ano.fmt4"), true);
+			string[] e = Outils.Lignes("natif_anopmsi.txt");
+			File.Copy(Outils.Donnee("natif_anopmsi.txt"), Outils.Wks("ano.fmt4"), true);
 			string wks = Outils.App + "\\wks";
 			Assert.True(t.TriAnoPmsi(wks, wks + "\\etape1.log", wks + "\\etape1.err"));
 
 			// Tri sur le n° de séjour (22, 20) : le doublon parfait (ligne 3) disparaît, le second
 			// patient du séjour 1 (ligne 4) est ôté par FILTER(DUPLICATES,KEYS) et ajouté au journal
-			Assert.Equal(new[] { e[1], e[0] }, File.ReadAllLines(Wks("ANO-PMSI.$$$.srt")));
-			string[] err = File.ReadAllLines(Wks("etape1.err"));
+			Assert.Equal(new[] { e[1], e[0] }, File.ReadAllLines(Outils.Wks("ANO-PMSI.$$$.srt")));
+			string[] err = File.ReadAllLines(Outils.Wks("etape1.err"));
 			Assert.Equal(e[3], err.Last());
 			Assert.DoesNotContain(e[1], err);
-			Assert.Contains("Sur un total de 4 enregistrements lus, 1 sont des enregistrements", File.ReadAllText(Wks("etape1.log")));
+			Assert.Contains("Sur un total de 4 enregistrements lus, 1 sont des enregistrements", File.ReadAllText(Outils.Wks("etape1.log")));
 		}
 
 		[Fact]
@@ -91,7 +81,7 @@ namespace Paprica.Tests
 			Assert.Equal(new[] {
 				"SEJ00000000000000001" + "05012009" + "31012009" + "00001" + "310000001310000002",
 				"SEJ00000000000000002" + "10012009" + "31012009" + "00002" + "310000001310000002" },
-				File.ReadAllLines(Wks("SRPSSA.$$$.srt")));
+				File.ReadAllLines(Outils.Wks("SRPSSA.$$$.srt")));
 			Assert.Equal(new[] { "00001", "00001", "00002" }, rapss.Select(l => l.Substring(26, 5)));
 		}
 	}

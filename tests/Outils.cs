@@ -26,6 +26,22 @@ namespace Paprica.Tests
 		}
 
 		/// <summary>
+		/// Lignes d'un fichier de tests/data.
+		/// </summary>
+		public static string[] Lignes(string donnee)
+		{
+			return File.ReadAllLines(Donnee(donnee));
+		}
+
+		/// <summary>
+		/// Chemin d'un fichier du dossier de travail wks.
+		/// </summary>
+		public static string Wks(string nom)
+		{
+			return Path.Combine(App, "wks", nom);
+		}
+
+		/// <summary>
 		/// Etat de départ d'un traitement : base, réglages et indicateurs comme après le démarrage.
 		/// </summary>
 		public static Etapes.Traitement Preparer(string periodeIndex)
