@@ -1,7 +1,13 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
+using Quatevia.Pmsi.Paprica;
 using Quatevia.Pmsi.Paprica.Metier;
 
 namespace Paprica.Tests
@@ -107,6 +113,57 @@ namespace Paprica.Tests
 			Assert.Equal(2, File.ReadAllLines(t.g_FicAno).Count(l => l.Trim().Length > 0));
 			Assert.DoesNotContain(Entrees(Sauvegarde("out")), e => e.EndsWith(".med"));
 			Assert.False(t.withFichierMedicament);
+		}
+
+		/// <summary>
+		/// Après un traitement, « Compte-rendu de PAPRICA » et « Manuel d'utilisation » passent
+		/// leur fichier à xdg-open (ici un enregistreur placé en tête du PATH), sans boîte de message.
+		/// </summary>
+		[Fact]
+		public void VisualisationOuvreLesFichiersParXdgOpen()
+		{
+			Lancer(1, Outils.Donnee("anohosp_sej.txt"), null, "");
+			string rep = Path.Combine(Path.GetTempPath(), "paprica_xdg");
+			Directory.CreateDirectory(rep);
+			string trace = Path.Combine(rep, "trace.txt");
+			File.Delete(trace);
+			string enregistreur = Path.Combine(rep, "xdg-open");
+			File.WriteAllText(enregistreur, "#!/bin/sh\necho \"$1\" >> " + trace + "\n");
+			Process.Start("chmod", "+x " + enregistreur).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", rep + ":" + Environment.GetEnvironmentVariable("PATH"));
+
+			// Une boîte de message ouverte par les gestionnaires est notée puis fermée
+			bool boite = false;
+			using (frTraitement fenetre = new frTraitement())
+			using (System.Windows.Forms.Timer minuteur = new System.Windows.Forms.Timer())
+			{
+				fenetre.Show();
+				minuteur.Interval = 500;
+				minuteur.Tick += (o, e) =>
+				{
+					foreach (Form modale in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+					{
+						boite = true;
+						modale.Close();
+					}
+				};
+				minuteur.Start();
+				typeof(frTraitement).GetField("fichierLogReady", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fenetre, true);
+				foreach (string gestionnaire in new[] { "mnCrPAPRICA_Click", "mnManuel_Click" })
+				{
+					typeof(frTraitement).GetMethod(gestionnaire, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fenetre, new object[] { fenetre, EventArgs.Empty });
+				}
+				fenetre.Close();
+			}
+			Assert.False(boite);
+			Stopwatch chrono = Stopwatch.StartNew();
+			while ((!File.Exists(trace) || File.ReadAllLines(trace).Length < 2) && chrono.ElapsedMilliseconds < 10000)
+			{
+				Thread.Sleep(200);
+			}
+			string[] ouverts = File.ReadAllLines(trace);
+			Assert.Contains(new Ini.IniFile(Path.Combine(Outils.App, "paprica.ini")).IniReadValue("PAPRICA", "FicLog").Replace('\\', '/'), ouverts);
+			Assert.Contains(Path.Combine(Outils.App, "doc", "paprica.pdf"), ouverts);
 		}
 	}
 }

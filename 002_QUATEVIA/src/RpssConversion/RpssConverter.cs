@@ -1,7 +1,7 @@
 namespace RpssConversion
 {
     using Quatevia.Pmsi.Paprica.Metier;
-    using Quatevia.Pmsi.Paprica.Metier.Utilite;
+    using Utilite;
     using System;
     using System.Collections;
     using System.IO;

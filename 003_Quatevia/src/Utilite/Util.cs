@@ -298,8 +298,12 @@ namespace Utilite
                 if ((ExisteFichier(sVarFic)))
                 {
                     // Opens the file with the application associated with its extension; a failure
-                    // (for example no associated application) ends up in the catch.
-                    Process.Start(sVarFic);
+                    // (for example no associated application) ends up in the catch. Under Unix the
+                    // file goes to xdg-open, its path written with "/".
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        Process.Start("xdg-open", "\"" + sVarFic.Replace('\\', '/') + "\"");
+                    else
+                        Process.Start(sVarFic);
                 }
                 else
                 {
@@ -462,6 +466,15 @@ namespace Utilite
                     sr.Close();
                 }
             }
+        }
+        /// <summary>
+        /// Indique si l'utilisateur courant a les droits d'administrateur du poste
+        /// </summary>
+        /// <returns>true si administrateur</returns>
+        public static bool IsAnAdministrator()
+        {
+            System.Security.Principal.WindowsPrincipal principal = new System.Security.Principal.WindowsPrincipal(System.Security.Principal.WindowsIdentity.GetCurrent());
+            return principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
         }
         /// <summary>
         /// Controle la cohérence d'une date

@@ -5,11 +5,11 @@ using System.Resources;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Quatevia.Pmsi.Paprica;
-using Quatevia.Pmsi.Paprica.Cst;
-using Quatevia.Pmsi.Paprica.Oqn;
-using Quatevia.Pmsi.Paprica.Oqn.Metier;
-using Quatevia.Pmsi.Paprica.Oqn.Metier.Utilite;
-using Quatevia.Pmsi.Paprica.Oqn.Metier.Versionnalisation;
+using static Quatevia.Pmsi.Paprica.Cst;
+using Quatevia.Pmsi.Paprica;
+using Quatevia.Pmsi.Paprica.Metier;
+using Utilite;
+using Quatevia.Pmsi.Paprica.Versionnalisation;
 using Quatevia.ePOP3;
 
 namespace Quatevia.Pmsi.Paprica
@@ -288,8 +288,8 @@ namespace Quatevia.Pmsi.Paprica
 
             // The label names are reused: lblPoste shows the install folder and lblTailleEcran
             // shows the backup folder.
-            lblPoste.Text = RepAppli.Paprica;
-            lblTailleEcran.Text = RepAppli.Sauvegarde;
+            lblPoste.Text = Metier.RepAppli.Paprica;
+            lblTailleEcran.Text = Metier.RepAppli.Sauvegarde;
 
             // Borderless read-only text boxes take the form colour so they look like labels but
             // still let the user select and copy the signature text.

@@ -17,6 +17,9 @@ namespace Quatevia.Pmsi.Paprica.Metier
 		/// </summary>
 		public static string Demarrage = System.Windows.Forms.Application.StartupPath + @"\";
 
+		// répertoire d'installation de l'application
+		public static string Paprica = Application.StartupPath + @"\";
+
 		public static string Sys = Application.StartupPath + @"\sys\" ;
 
 		public static string Bd = Application.StartupPath + @"\sys\bd\";

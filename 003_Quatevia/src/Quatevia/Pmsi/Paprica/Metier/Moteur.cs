@@ -39,6 +39,21 @@ namespace Quatevia.Pmsi.Paprica.Metier
 		private static bool _finessEHPAnonValides;
 		private static bool _okPourTraitement;
 
+		// props des fichiers du traitement
+		private static string _fichierRPSSTrie;
+		private static string _fichierRPSSFiltreTrie;
+		private static string _fichierRAPSS;
+		private static string _fichierTRA;
+		private static string _fichierFmtTRA;
+		private static string _fichierFmtRPSSPriv;
+		private static string _fichierAno;
+		private static string _fichierAnoHosp;
+		private static string _fichierHospPmsi;
+		private static string _fichierFmt3EnFmt4;
+		private static string _fichierMed;
+		private static bool _booleenPresenceFichierMedicament;
+		private static int _entierNbNumAnoDistincts;
+
 
 		#region "Definitions"
 		public static string NoFiness
@@ -181,6 +196,86 @@ namespace Quatevia.Pmsi.Paprica.Metier
 		{
 			get { return _okPourTraitement; }
 			set { _okPourTraitement = value; }
+		}
+
+		public static string FichierRPSSTrie
+		{
+			get{ return _fichierRPSSTrie; }
+			set{ _fichierRPSSTrie = value; }
+		}
+
+		public static string FichierRPSSFiltreTrie
+		{
+			get{ return _fichierRPSSFiltreTrie; }
+			set{ _fichierRPSSFiltreTrie = value; }
+		}
+
+		public static string FichierRAPSS
+		{
+			get{ return _fichierRAPSS; }
+			set{ _fichierRAPSS = value; }
+		}
+
+		public static string FichierTRA
+		{
+			get{ return _fichierTRA; }
+			set{ _fichierTRA = value; }
+		}
+
+		public static string FichierFmtTRA
+		{
+			get{ return _fichierFmtTRA; }
+			set{ _fichierFmtTRA = value; }
+		}
+
+		public static string FichierFmtRPSSPriv
+		{
+			get{ return _fichierFmtRPSSPriv; }
+			set{ _fichierFmtRPSSPriv = value; }
+		}
+
+		public static string FichierAno
+		{
+			get{ return _fichierAno; }
+			set{ _fichierAno = value; }
+		}
+
+		public static string FichierAnoHosp
+		{
+			get{ return _fichierAnoHosp; }
+			set{ _fichierAnoHosp = value; }
+		}
+
+		public static string FichierHospPmsi
+		{
+			get{ return _fichierHospPmsi; }
+			set{ _fichierHospPmsi = value; }
+		}
+
+		public static string FichierFmt3EnFmt4
+		{
+			get{ return _fichierFmt3EnFmt4; }
+			set{ _fichierFmt3EnFmt4 = value; }
+		}
+
+		public static string FichierMed
+		{
+			get{ return _fichierMed; }
+			set{ _fichierMed = value; }
+		}
+
+		// indique si un fichier des médicaments a été traité
+		public static bool BooleenPresenceFichierMedicament
+		{
+			get{ return _booleenPresenceFichierMedicament; }
+			set{ _booleenPresenceFichierMedicament = value; }
+		}
+
+		// nombre de numéros anonymes distincts du fichier ANO
+		public static int EntierNbNumAnoDistincts
+		{
+			get{ return _entierNbNumAnoDistincts; }
+			set{ _entierNbNumAnoDistincts = value; }
 		}
 
 		#endregion

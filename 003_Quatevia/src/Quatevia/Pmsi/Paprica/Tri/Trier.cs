@@ -3,8 +3,8 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Quatevia.Pmsi.Paprica.Outils;
-using Quatevia.Pmsi.Paprica.Utilite;
+using Quatevia.Pmsi.Paprica;
+using Utilite;
 using Quatevia.Pmsi.Paprica.Metier;
 namespace Quatevia.Pmsi.Paprica.Tri
 {
@@ -43,7 +43,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 
 			// The result codes are listed below. Any non-zero code is collapsed into an empty
 			// return.
-			int resultat = Paprica.Outils.AppelDllExternes.goTrific(RepAppli.Wks + @"\fich1.ssp", out nbLigTraitees, out nbLigFiltrees);
+			int resultat = Quatevia.Pmsi.Paprica.AppelDllExternes.goTrific(RepAppli.Wks + @"\fich1.ssp", out nbLigTraitees, out nbLigFiltrees);
 
 			
 			#region 
@@ -286,7 +286,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 				Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicHospPmsiTrie );
 
 			ulong nbLigTraitees, nbLigFiltrees; 
-			int resultat = Paprica.Outils.AppelDllExternes.goTrific(Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicSspTriHospPmsi, out nbLigTraitees, out nbLigFiltrees);
+			int resultat = Quatevia.Pmsi.Paprica.AppelDllExternes.goTrific(Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicSspTriHospPmsi, out nbLigTraitees, out nbLigFiltrees);
 
 			if (resultat != 0)
 				return false;

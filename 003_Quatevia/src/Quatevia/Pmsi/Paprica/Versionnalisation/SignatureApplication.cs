@@ -159,5 +159,25 @@ namespace Quatevia.Pmsi.Paprica.Versionnalisation
 
             return sSignature;
         }
+
+        /// <summary>
+        /// Signature de l'application rattachée au FINESS de référence (celui des réglages) : MD5
+        /// de la signature des fichiers de l'application suivie du FINESS, en hexadécimal
+        /// majuscule, ou une chaîne vide quand la signature de l'application ne se calcule pas.
+        /// </summary>
+        public static string CalculSignatureFinessRef(string cheminApplication)
+        {
+            string sSignature = Etapes.Traitement.CalculSignature(cheminApplication);
+            if (sSignature == string.Empty)
+            {
+                return string.Empty;
+            }
+
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(System.Text.Encoding.ASCII.GetBytes(sSignature + Metier.SettingsPaprica.lesSettings.FINESS));
+                return BitConverter.ToString(hash).Replace("-", string.Empty);
+            }
+        }
     }
 }

@@ -191,7 +191,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetConnectionString()
 		{
-			return Moteur.ChaineProviderBddPaprica;
+			return Moteur.ProviderBddPaprica;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool ImportFile(object a, object b, object @as, int bd)

@@ -12,7 +12,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Anonymisation
 
             string sDebut, sFin;
 
-            RenvoiBornePeriod(indexPeriode, Moteur.ChaineAnnee, out sDebut, out sFin);
+            RenvoiBornePeriod(indexPeriode, Moteur.Annee, out sDebut, out sFin);
 
             // A non-zero return from AppGenrapss is treated as failure and the intermediate files
             // are not created.
@@ -21,7 +21,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Anonymisation
                 return false;
             }
 
-            if (!Metier.Etapes.Traitement.CreaFicsInter(Moteur.FichierRPSSTrie, RepAppli.Wks))
+            if (!new Etapes.Traitement().CreaFicsInter(Moteur.FichierRPSSTrie, RepAppli.Wks))
             {
                 return false;
             }

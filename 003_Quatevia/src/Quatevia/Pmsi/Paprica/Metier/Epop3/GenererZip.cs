@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Export;
+using Export;
 using Quatevia.Pmsi.Paprica.Metier;
 
 namespace Quatevia.Pmsi.Paprica.Metier.Epop3
@@ -24,7 +24,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Epop3
 			{
 				string strPath;
 
-				foreach(string extension in Paprica.Outils.Cst.Globales.extensionsZip)
+				foreach(string extension in Paprica.Cst.Globales.extensionsZip)
 				{
 					strPath = Paprica.Metier.RepAppli.Wks + @"sauvout\";
 					// Only the first match for each extension pattern is added; any other matches
@@ -41,14 +41,14 @@ namespace Quatevia.Pmsi.Paprica.Metier.Epop3
 					strPath = Paprica.Metier.RepAppli.Wks + @"sauvout\";
 					// Built from the processing root name, so this must match the .med name
 					// written in WKS by GestionFichComp.
-					string f = RepAppli.Wks + @"sauvout\" + Moteur.ChaineRacineNomTraitement + ".med";
+					string f = RepAppli.Wks + @"sauvout\" + Moteur.RacineNomTraitement + ".med";
 					unEport.AjoutExport(f);
 				}
 
 				// fichier de conversion EHPA si existe
 				if(Moteur.EnvoyerFicConvEHPAePmsi)
 				{
-					unEport.AjoutExport(RepAppli.WksSauvOut + Moteur.ChaineRacineNomTraitement + FicAppli.Extensions.ficConvEhpaEPmsi);
+					unEport.AjoutExport(RepAppli.WksSauvOut + Moteur.RacineNomTraitement + FicAppli.Extensions.ficConvEhpaEPmsi);
 				}
 
 				// recupération du fichier sgndatim.ver le fichier doit être dans le répertoire WKS de PAPRICA
@@ -58,7 +58,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Epop3
 				unEport.AjoutExport(fic);
 
 				// création du fichier zip
-				unEport.GenereExport();
+				unEport.GenereExport(Moteur.RacineNomTraitement, SettingsPaprica.lesSettings.TypeEtablissement == "ex OQN" ? "oqn" : "dgf", Etapes.Traitement.signatureDatim, RepAppli.Wks + @"temp\");
 
 				return true;
 			}

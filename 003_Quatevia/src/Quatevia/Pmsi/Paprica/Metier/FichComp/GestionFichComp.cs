@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Outils;
+using Quatevia.Pmsi.Paprica;
 using Quatevia.Pmsi.Paprica.Libttficpat;
 
 

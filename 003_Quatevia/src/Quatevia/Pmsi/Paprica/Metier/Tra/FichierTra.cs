@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Quatevia.Pmsi.Paprica.Utilite;
+using Utilite;
 
 
 namespace Quatevia.Pmsi.Paprica.Metier.Tra
@@ -30,7 +30,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Tra
 				rdTriRpss = new StreamReader( Moteur.FichierRPSSTrie, System.Text.Encoding.Default ) ;
 				rdRapss = new StreamReader( Moteur.FichierRAPSS, System.Text.Encoding.Default ) ; 	
 			
-				oFicOut = new StreamWriter(RepAppli.Wks + Moteur.ChaineRacineNomTraitement + ".tra", false, System.Text.Encoding.Default);
+				oFicOut = new StreamWriter(RepAppli.Wks + Moteur.RacineNomTraitement + ".tra", false, System.Text.Encoding.Default);
 
 				
 				// The loop stops at the end of the shorter file, and any leftover lines in the
