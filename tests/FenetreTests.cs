@@ -21,11 +21,6 @@ namespace Paprica.Tests
 			return (T)o.GetType().GetField(nom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 		}
 
-		private static void Appeler(object o, string nom)
-		{
-			o.GetType().GetMethod(nom, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
-		}
-
 		[Fact]
 		public void DemarrageRestaureLesDerniersChoix()
 		{
@@ -95,7 +90,7 @@ namespace Paprica.Tests
 			{
 				fenetre.Show();
 				typeof(frTraitement).GetField("ExportReady", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fenetre, true);
-				Appeler(fenetre, "btEnvoiEPop_Click");
+				Outils.Appeler(fenetre, "btEnvoiEPop_Click");
 				fenetre.Close();
 			}
 			Stopwatch chrono = Stopwatch.StartNew();

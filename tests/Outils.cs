@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Quatevia.Pmsi.Paprica.Metier;
 
@@ -39,6 +41,14 @@ namespace Paprica.Tests
 		public static string Wks(string nom)
 		{
 			return Path.Combine(App, "wks", nom);
+		}
+
+		/// <summary>
+		/// Appelle le gestionnaire d'événement privé nom de la fenêtre o, comme un clic.
+		/// </summary>
+		public static void Appeler(object o, string nom)
+		{
+			o.GetType().GetMethod(nom, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
 		}
 
 		/// <summary>

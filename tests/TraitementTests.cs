@@ -151,7 +151,7 @@ namespace Paprica.Tests
 				typeof(frTraitement).GetField("fichierLogReady", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fenetre, true);
 				foreach (string gestionnaire in new[] { "mnCrPAPRICA_Click", "mnManuel_Click" })
 				{
-					typeof(frTraitement).GetMethod(gestionnaire, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fenetre, new object[] { fenetre, EventArgs.Empty });
+					Outils.Appeler(fenetre, gestionnaire);
 				}
 				fenetre.Close();
 			}

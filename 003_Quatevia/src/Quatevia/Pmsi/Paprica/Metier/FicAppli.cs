@@ -17,8 +17,8 @@ namespace Quatevia.Pmsi.Paprica.Metier
 		/// </summary>
 		public static string Demarrage = System.Windows.Forms.Application.StartupPath + @"\";
 
-		// répertoire d'installation de l'application
-		public static string Paprica = Application.StartupPath + @"\";
+		// répertoire d'installation de l'application, celui du démarrage
+		public static string Paprica = Demarrage;
 
 		public static string Sys = Application.StartupPath + @"\sys\" ;
 
