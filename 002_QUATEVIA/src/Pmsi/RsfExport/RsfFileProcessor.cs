@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Data.OleDb;
@@ -74,17 +75,23 @@ namespace Pmsi.RsfExport
                 using (var sr = new StreamReader(nomFic, Encoding.Default))
                 using (var sw = new StreamWriter(repNomFicRSV, false, Encoding.Default))
                 {
+                    var lignes = new List<string>();
+                    while ((l = sr.ReadLine()) != null)
+                        lignes.Add(l);
+                    int pos = 0;
+
                     while (dr.Read())
                     {
                         // Set as soon as any row is returned, even if no file line matches, so an
                         // empty RSV.TXT may still be appended.
                         ok = true;
 
-                        while ((l = sr.ReadLine()) != null)
+                        for (int i = pos; i < lignes.Count; i++)
                         {
+                            l = lignes[i];
                             // The database rows and the file are both sorted by the same key, so
-                            // the reader keeps its position: each row scans forward from where the
-                            // previous match stopped, and lines skipped while searching are never
+                            // the position is kept: each row scans forward from where the
+                            // previous match stopped, and lines skipped before a match are never
                             // revisited.
                             noFiness = l.Substring(41, 9).Trim().PadLeft(9, '0');
                             no1 = l.Substring(50, 9).Trim().PadLeft(9, '0');
@@ -114,6 +121,7 @@ namespace Pmsi.RsfExport
                             sw.WriteLine(noya);
                             // Only the first matching line is written per database row; the next
                             // row resumes scanning from the following line.
+                            pos = i + 1;
                             break;
                         }
                     }
