@@ -32,7 +32,7 @@ namespace Quatevia.Pmsi.Commun
 		/// <summary>Méthode native qui permet d'associer un lecteur logique à un répertoire
 		/// Doc. sur http://msdn.microsoft.com/en-us/library/aa364259(VS.85).aspx
 		///</summary>
-		[DllImport("kernel32.dll")]
+		[DllImport("kernel32.dll", SetLastError = true)]
 		internal static extern bool DefineDosDevice(UInt32 dwFlags, string lpDeviceName, string lpTargetPath);
 
 		/// <summary>Méthode native retourne le nom du périphérique auquel le lecteur logique passé en paramètre est associé, sous la forme de préfixe + définition
