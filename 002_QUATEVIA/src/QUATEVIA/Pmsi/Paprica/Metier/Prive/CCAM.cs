@@ -93,7 +93,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                 cnn.Open();
 
                 // Construction et exécution de la requête
-                string requete = "SELECT * FROM CCAM WHERE ACTE = ?";
+                string requete = "SELECT * FROM CCAM WHERE CODE = ?";
 
                 cmd = new OleDbCommand(requete, cnn);
                 // A null code is sent as DBNull, which matches no row and so yields false.
@@ -109,6 +109,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
             finally
             {
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
