@@ -69,9 +69,9 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                                 if (!string.IsNullOrEmpty(lAnoH))
                                 {
                                     // Code 222 at offset 16 of the anonymised result means
-                                    // failure, unless the number at offset 20 is that specific
+                                    // failure, unless the number at offset 23 is that specific
                                     // value. A failure aborts the whole file.
-                                    if (lAnoH.Substring(16, 3) == "222" && lAnoH.Substring(20, 17) != "TPWB9RGYNYAZGYYQC")
+                                    if (lAnoH.Substring(16, 3) == "222" && lAnoH.Substring(23, 17) != "TPWB9RGYNYAZGYYQC")
                                     {
                                         sErrAno = "Impossible de calculer le numéro anonyme.";
                                         throw (new Exception(sErrAno));
