@@ -293,10 +293,13 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                     // existing file.
                     using (oSwFichierRSS = new StreamWriter(Moteur.FichierRPSSFiltreTrie, true, System.Text.Encoding.Default))
                     {
-                        // The file reader and the line counter are never reset. The first database
-                        // row reads the whole file, so later rows find no lines left.
+                        // The file reader and the line counter are reset for each database row, so
+                        // every row scans the whole file.
                         while (oReader.Read())
                         {
+                            oSrFichierRSS.BaseStream.Seek(0, SeekOrigin.Begin);
+                            oSrFichierRSS.DiscardBufferedData();
+                            lignes = 0;
                             while ((sLigne = oSrFichierRSS.ReadLine()) != null)
                             {
                                 lignes = lignes + 1;
@@ -401,9 +404,6 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                                         sTexte += " ";
                                         sTexte += oReader["DATE_SORTIE"].ToString();
                                         sTexte += "".PadRight(18, ' ');
-                                        // When N_SEQ_RSS is not empty it is appended twice, once
-                                        // here and once in the branch below.
-                                        sTexte += oReader["N_SEQ_RSS"].ToString();
 
                                         if (oReader["N_SEQ_RSS"].ToString() != string.Empty)
                                         {
