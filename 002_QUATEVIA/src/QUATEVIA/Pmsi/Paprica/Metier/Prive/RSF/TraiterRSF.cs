@@ -162,9 +162,6 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.RSF
                                         //Ecrire un message dans le fichier d'entrées en erreur
                                         fichierErr.WriteLine("{0};[LONGUEUR INCORRECTE];{1}", nbEnrReads.ToString("########0"), is_Enreg);
 
-                                        //Incrémenter le compteur d'entrées en erreur
-                                        nbEnrOutEntErr = nbEnrOutEntErr + 1;
-
                                         //Incrémenter le compteur d'erreurs sur longueur incorrecte du fichier RSF-A
                                         nbEnrErrLngInc = nbEnrErrLngInc + 1;
 
@@ -183,17 +180,17 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.RSF
                                 #region Factures dans le fichier RSF
                                 //Traiter les enregistrements des factures
                                 else if (is_Erreur == "B")
-                                { TraiterLigneFacture(is_Enreg, 152, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 152, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 else if (is_Erreur == "C")
-                                { TraiterLigneFacture(is_Enreg, 132, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 132, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 else if (is_Erreur == "H")
-                                { TraiterLigneFacture(is_Enreg, 106, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 106, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 else if (is_Erreur == "I")
-                                { TraiterLigneFacture(is_Enreg, 86, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 86, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 else if (is_Erreur == "M")
-                                { TraiterLigneFacture(is_Enreg, 122, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 122, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 else if (is_Erreur == "P")
-                                { TraiterLigneFacture(is_Enreg, 113, nbEnrReads, nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
+                                { TraiterLigneFacture(is_Enreg, 113, nbEnrReads, ref nbEnrOutEntErr, bFactOK, fichierOut, fichierErr); }
                                 #endregion
                                 else
                                 {
@@ -248,14 +245,12 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.RSF
         /// Methode TraiterLigneFacture
         /// Traiter les différentes lignes d'une facture
         /// </summary>
-        public static void TraiterLigneFacture(string ligne, int taille, double cpt, double cptErr, bool factOK, StreamWriter sw, StreamWriter swErr)
+        public static void TraiterLigneFacture(string ligne, int taille, double cpt, ref double cptErr, bool factOK, StreamWriter sw, StreamWriter swErr)
         {
             // The length check runs before the factOK test. A detail line that has both a wrong
             // length and a rejected parent A is therefore reported once, as [LONGUEUR INCORRECTE].
             if (ligne.Length != taille)
             {
-                // cptErr is a by-value double parameter, so this increment only changes the local
-                // copy.
                 cptErr++;
                 swErr.WriteLine("{0};[LONGUEUR INCORRECTE];{1}", cpt.ToString("########0"), ligne);
                 return;
@@ -472,9 +467,14 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.RSF
                             return false;
                         }
                     }
-                    return true;
+                    //Message d'erreur
+                    ls_Mess = "La conversion du fichier des données de RSF au format d'import a échoué.";
+                    MessageBox.Show(ls_Mess, "PAPRICA - Fichier d'import des RSF", MessageBoxButtons.OK,
+                    MessageBoxIcon.Warning);
+                    return false;
                 }
-                return true;
+                MessageBox.Show("Le fichier de format des RSF est introuvable : " + Moteur.FichierFmtRSF, "PAPRICA - Fichier d'import des RSF", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
             catch (Exception ex)
             {
