@@ -81,6 +81,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
                 // could be lost or only partly written.
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
@@ -138,6 +139,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
             {
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
@@ -192,6 +194,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
             {
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
@@ -246,6 +249,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
             {
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
@@ -306,6 +310,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
             {
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
@@ -393,6 +398,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive.Rapport
             {
                 if (strW != null) strW.Close();
                 if (dtr != null) dtr.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         #endregion
