@@ -348,8 +348,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                 String FicOutRSF = RepAppli.Wks + "rsf_import.txt";
 
                 // When the format file is missing, or the converter returns a nonzero code, the
-                // method returns true without loading anything, and the load chain still reports
-                // success.
+                // method reports the problem and returns false, which stops the load chain.
                 if (File.Exists(Moteur.FichierFmtRSF))
                 {
                     if (any2csvcpt(MoteurPrive.FicDonneesRSF, "rsf_import.txt", RepAppli.Wks, Moteur.FichierFmtRSF) == 0)
@@ -402,12 +401,14 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                     }
                     else
                     {
-                        return true;
+                        MessageBox.Show("La conversion du fichier des données de RSF a échoué.", "PAPRICA - Fichier d'import des RSF", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return false;
                     }
                 }
                 else
                 {
-                    return true;
+                    MessageBox.Show("Le fichier de format des RSF est introuvable : " + Moteur.FichierFmtRSF, "PAPRICA - Fichier d'import des RSF", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return false;
                 }
             }
             catch (Exception e)
