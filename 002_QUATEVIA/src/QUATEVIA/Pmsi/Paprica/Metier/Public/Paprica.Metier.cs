@@ -191,6 +191,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.Public
                     }
                 }
             }
+            else
+                return false;
             
             Moteur._leTemps.Finir();
             return true;
