@@ -75,6 +75,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.TransposeHAD
 
                     iNbLues++;
 
+                    try
+                    {
                     if (sIn.Length == 0)
                     {
                         iNbIgnorees++;
@@ -83,7 +85,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.TransposeHAD
                     {
                         // The stay date is read as DDMMYYYY at offsets 170 to 177. A line shorter
                         // than 178 characters or holding a non-numeric date throws here, and the
-                        // catch then stops the whole file.
+                        // line is then logged as rejected.
                         dateLigne = new DateTime(Convert.ToInt32(sIn.Substring(174, 4)), Convert.ToInt32(sIn.Substring(172, 2)), Convert.ToInt32(sIn.Substring(170, 2)));
                         // A new-format line dated before the switch is converted back to the old
                         // layout. Lines dated on or after the switch are copied unchanged.
@@ -122,8 +124,12 @@ namespace Quatevia.Pmsi.Paprica.Metier.TransposeHAD
                             iNbOK++;
                         }
                     }
-
-
+                    }
+                    catch (Exception)
+                    {
+                        sERR.WriteLine("Ligne n°" + iNbLues.ToString() + " : erreur de format [" + sIn + "]");
+                        iNbKO++;
+                    }
                 }
             }
             catch (Exception)
