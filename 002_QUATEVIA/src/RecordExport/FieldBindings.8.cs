@@ -154,7 +154,7 @@ namespace RecordExport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object FetchActPrixUnitSource()
 		{
-			return DataSource.RecordAccessor.Coefficient();
+			return DataSource.RecordAccessor.ActPrixUnitSource();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
