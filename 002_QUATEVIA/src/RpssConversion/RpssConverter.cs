@@ -137,7 +137,7 @@ namespace RpssConversion
             {
                 // An exception stops the conversion at this point. Lines already written stay in
                 // the final file, and the log shows the last line read.
-                streamWriterErreursFinal.WriteLine("ERREUR (fichier temporaire Final): " + lignesLus.ToString() + " : ligne avant: " + ligne + moMth4IVflwS6IeqER.g.CMHU869m3(37824));
+                if (streamWriterErreursFinal != null) streamWriterErreursFinal.WriteLine("ERREUR (fichier temporaire Final): " + lignesLus.ToString() + " : ligne avant: " + ligne + moMth4IVflwS6IeqER.g.CMHU869m3(37824));
                 siNonTraitees++;
             }
             finally
