@@ -217,6 +217,7 @@ namespace RsfImport
 			string str4 = string.Empty;
 			string str5 = string.Empty;
 			string empty1 = string.Empty;
+			string hdr = string.Empty;
 			MoteurPrive.FicDonneesRSF = RepAppli.WksRsf + TextLookup.Lookup(15782);
 			StreamReader streamReader = new StreamReader(string.Concat(RepAppli.Wks, TextLookup.Lookup(15814)), Encoding.Default);
 			try
@@ -262,15 +263,16 @@ namespace RsfImport
 									empty = TextLookup.Lookup(15840);
 								}
 								// Writes the record that began at the previous header line, now
-								// that all its continuation lines have been seen. The header line
-								// itself is appended last, so each output line is this prefix
+								// that all its continuation lines have been seen. The record's own
+								// header line is appended last, so each output line is this prefix
 								// followed by the raw header.
-								str5 = Convert.ToString(num2).PadLeft(10, ' ') + str2 + str3 + str4 + empty1 + empty + str;
+								str5 = Convert.ToString(num2).PadLeft(10, ' ') + str2 + str3 + str4 + empty1 + empty + hdr;
 								streamWriter.WriteLine(str5);
 							}
 							// Stores the 1-based line number of this header; it is right-padded to
 							// width 10 in the output, e.g. 37 becomes eight spaces then "37".
 							num2 = num1;
+							hdr = str;
 							// Fields are cut at fixed columns, so a header line shorter than 91
 							// characters throws ArgumentOutOfRangeException. Nothing here catches
 							// it, so it reaches the caller's handler.
@@ -292,7 +294,7 @@ namespace RsfImport
 					{
 						empty = TextLookup.Lookup(15864);
 					}
-					str5 = Convert.ToString(num2).PadLeft(10, ' ') + str2 + str3 + str4 + empty1 + empty;
+					str5 = Convert.ToString(num2).PadLeft(10, ' ') + str2 + str3 + str4 + empty1 + empty + hdr;
 					streamWriter.WriteLine(str5);
 				}
 				finally
@@ -316,7 +318,7 @@ namespace RsfImport
 				Moteur.FichierFmtRSF = string.Concat(RepAppli.Fmt, TextLookup.Lookup(15876));
 				string wks = string.Concat(RepAppli.Wks, TextLookup.Lookup(15904));
 				// If the format file is missing or the conversion returns nonzero, nothing is
-				// loaded, yet the method still returns true.
+				// loaded and the method returns false.
 				if (System.IO.File.Exists(Moteur.FichierFmtRSF) && ConvertToCsv(MoteurPrive.FicDonneesRSF, TextLookup.Lookup(15936), RepAppli.Wks, Moteur.FichierFmtRSF) == 0)
 				{
 					// These statements run before ImporterFichier on every import.
@@ -349,7 +351,7 @@ namespace RsfImport
 					MessageBox.Show(str1, TextLookup.Lookup(17964), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
-				return true;
+				return false;
 			}
 			catch (Exception exception)
 			{
