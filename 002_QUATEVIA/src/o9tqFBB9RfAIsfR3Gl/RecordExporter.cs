@@ -27,6 +27,7 @@ namespace o9tqFBB9RfAIsfR3Gl
                                           )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
                FicGenerationCest.WriteLine(StringResources.StringTable.STjqu4mCA(26462));
@@ -37,7 +38,7 @@ namespace o9tqFBB9RfAIsfR3Gl
                FicGenerationCest.WriteLine();
 
                // A new connection is opened on every call to this routine.
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                string          requeteSql       = StringResources.StringTable.STjqu4mCA(26912);
@@ -100,6 +101,9 @@ namespace o9tqFBB9RfAIsfR3Gl
                if (requete != null) {
                   requete.Close();
                }
+               if (maConnexion != null) {
+                  maConnexion.Close();
+               }
             }
          } //- fin using
       } //- fin ExportRecords()
@@ -119,9 +123,10 @@ namespace o9tqFBB9RfAIsfR3Gl
                                        )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                string          requeteSql       = StringResources.StringTable.STjqu4mCA(28080);
@@ -174,6 +179,9 @@ namespace o9tqFBB9RfAIsfR3Gl
                if (requete != null) {
                   requete.Close();
                }
+               if (maConnexion != null) {
+                  maConnexion.Close();
+               }
             }
          } //- fin using
       } //- fin AppendRecords()
@@ -191,9 +199,10 @@ namespace o9tqFBB9RfAIsfR3Gl
                                           )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                string          requeteSql       = StringResources.StringTable.STjqu4mCA(29134);
@@ -243,6 +252,9 @@ namespace o9tqFBB9RfAIsfR3Gl
                if (requete != null) {
                   requete.Close();
                }
+               if (maConnexion != null) {
+                  maConnexion.Close();
+               }
             }
          } //- fin using
       } //- fin AppendRecordsChecked()
@@ -260,9 +272,10 @@ namespace o9tqFBB9RfAIsfR3Gl
                                           )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                string          requeteSql       = StringResources.StringTable.STjqu4mCA(30186);
@@ -312,6 +325,9 @@ namespace o9tqFBB9RfAIsfR3Gl
                if (requete != null) {
                   requete.Close();
                }
+               if (maConnexion != null) {
+                  maConnexion.Close();
+               }
             }
          } //- fin using
       } //- fin AppendRecordsPlain()
@@ -329,9 +345,10 @@ namespace o9tqFBB9RfAIsfR3Gl
                                           )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                string          requeteSql       = StringResources.StringTable.STjqu4mCA(31270);
@@ -386,6 +403,9 @@ namespace o9tqFBB9RfAIsfR3Gl
                if (requete != null) {
                   requete.Close();
                }
+               if (maConnexion != null) {
+                  maConnexion.Close();
+               }
             }
          } //- fin using
       } //- fin AppendRecordsWithHeader()
@@ -403,9 +423,10 @@ namespace o9tqFBB9RfAIsfR3Gl
                                           )
          ) {
             OleDbDataReader requete          = null;
+            OleDbConnection maConnexion      = null;
 
             try {
-               OleDbConnection maConnexion      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
+               maConnexion                      = new OleDbConnection(Moteur.ChaineProviderBddPaprica);
                maConnexion.Open();
 
                // All the headings here are written before either query runs. If the first query
@@ -495,6 +516,9 @@ namespace o9tqFBB9RfAIsfR3Gl
             finally {
                if (requete != null) {
                   requete.Close();
+               }
+               if (maConnexion != null) {
+                  maConnexion.Close();
                }
             }
          } //- fin using
