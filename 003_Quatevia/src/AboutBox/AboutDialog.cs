@@ -294,7 +294,7 @@ namespace AboutBox
 				string text3 = "support@vendor.example";
 				// Each link spans the label's whole current text, so any text set on these labels
 				// has to be in place before this runs or the clickable range will not match it.
-				copyrightLinkLabel.Links.Add(0, copyrightLinkLabel.Text.Length, text3);
+				copyrightLinkLabel.Links.Add(0, copyrightLinkLabel.Text.Length, "mailto:" + text3);
 				companyLinkLabel.Links.Add(0, companyLinkLabel.Text.Length, text);
 				productLinkLabel.Links.Add(0, productLinkLabel.Text.Length, text2);
 			}
