@@ -84,6 +84,11 @@ namespace Paprica.Tests
 			// Chaînage : chaque séjour du RPSS retrouve son patient par le HOSP-PMSI
 			Assert.Equal(2, File.ReadAllLines(t.g_FicAno).Count(l => l.Trim().Length > 0));
 
+			// Fichier .tra : après le GHPC et la prise en charge, la zone lue en colonne 136 du RAPSS
+			string[] tra = File.ReadAllLines(Path.Combine(Outils.App, "wks", nom + ".tra"));
+			Assert.NotEmpty(tra);
+			Assert.Equal(File.ReadAllLines(t.g_FicRAPSSsor).Take(tra.Length).Select(l => l.Substring(135, 3)), tra.Select(l => l.Substring(64, 3)));
+
 			// Chaque fichier ouvert par le menu « Visualisation » existe
 			Ini.IniFile ini = new Ini.IniFile(Path.Combine(Outils.App, "paprica.ini"));
 			foreach (string cle in new[] { "FicLigErrLog", "FicCtlLog", "FicLog", "FicErrBloq", "FicErrNonBloq", "FicDiff", "FicanoLog", "FicanoErr" })

@@ -535,7 +535,7 @@ namespace Etapes
                         string cpp = chGhm.Substring(135, 3).PadLeft(3, ' ');//3
                         string reffgh = chGhm.Substring(63, 1).PadLeft(1, ' ');
 
-                        swest.WriteLine(numSej + qtemp + entree + sortie + nais + sexe + duree + ghpmax + ghppript + duree + reffgh);
+                        swest.WriteLine(numSej + qtemp + entree + sortie + nais + sexe + duree + ghpmax + ghppript + cpp + reffgh);
                     }
                 }
                 catch (Exception ex)
