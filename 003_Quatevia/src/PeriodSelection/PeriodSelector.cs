@@ -77,7 +77,7 @@ namespace PeriodSelection
 
         private static void ChargerConfigurationePOP3(EPOPClientConfiguration configuration)
         {
-            configuration = new EPOPClientConfiguration();
+            if (configuration == null) configuration = new EPOPClientConfiguration();
             configuration.LoadFromFile();
         }
 
