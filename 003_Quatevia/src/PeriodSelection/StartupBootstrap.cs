@@ -64,7 +64,10 @@ namespace PeriodSelection
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void LoadClientConfiguration(EPOPClientConfiguration clientConfiguration)
         {
-            clientConfiguration = new EPOPClientConfiguration();
+            if (clientConfiguration == null)
+            {
+                clientConfiguration = new EPOPClientConfiguration();
+            }
             clientConfiguration.LoadFromFile();
         }
     }
