@@ -67,7 +67,7 @@ namespace PeriodSetup
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void LoadClientConfiguration(Quatevia.ePOP3.EPOPClientConfiguration configuration)
 		{
-			configuration = new Quatevia.ePOP3.EPOPClientConfiguration();
+			configuration = configuration ?? new Quatevia.ePOP3.EPOPClientConfiguration();
 			configuration.LoadFromFile();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
