@@ -366,6 +366,7 @@ namespace Quatevia.Pmsi.Paprica.Metier
 				monFrEHPA.AfficherRapportImport = true;
 				monFrEHPA.ShowDialog();
 			}
+			else return false;
 
 			return true;
 		}
