@@ -55,8 +55,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Tra
 					string tsajrs  = sLigneRapss.Substring(135,3).PadLeft(3,' ') ; 
 					string nsem2 = sLigneRapss.Substring(63,1).PadLeft(1,' ') ; 
 
-					// ende8 is written twice, and tsajrs is read but never written. Each output
-					// line is 20+2+8+8+8+8+3+5+2+3+1 = 68 characters long.
+					// Each output line is 20+2+8+8+8+8+3+5+2+3+1 = 68 characters long.
 					oFicOut.WriteLine(cttno20 +
 						ndref +
 						enddc + 
@@ -66,7 +65,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Tra
 						ende8 +
 						ntfen +
 						caac1 +
-						ende8 +
+						tsajrs +
 						nsem2) ;
 				}
 
