@@ -479,6 +479,7 @@ namespace Quatevia.Pmsi.Paprica
    this.btnCallFrmExportEHPA.TabIndex = 19;
    this.btnCallFrmExportEHPA.Text = "Créer ou Modifier les conventions";
    this.btnCallFrmExportEHPA.UseVisualStyleBackColor = true;
+   this.btnCallFrmExportEHPA.Click += new System.EventHandler(this.btnCallFrmExportEHPA_Click);
    this.lblVersionConvention.AutoSize = true;
    this.lblVersionConvention.Location = new System.Drawing.Point(7, 100);
    this.lblVersionConvention.Name = "lblVersionConvention";
@@ -491,12 +492,14 @@ namespace Quatevia.Pmsi.Paprica
    this.btnExportEHPA.TabIndex = 17;
    this.btnExportEHPA.Text = "Générer un fichier d\'export";
    this.btnExportEHPA.UseVisualStyleBackColor = true;
+   this.btnExportEHPA.Click += new System.EventHandler(this.btnExportEHPA_Click);
    this.lblCheminJeuDeTest.Image = (System.Drawing.Image)(resources.GetObject("lblCheminJeuDeTest.Image"));
    this.lblCheminJeuDeTest.Location = new System.Drawing.Point(622, 20);
    this.lblCheminJeuDeTest.Name = "lblCheminJeuDeTest";
    this.lblCheminJeuDeTest.Size = new System.Drawing.Size(38, 39);
    this.lblCheminJeuDeTest.TabIndex = 16;
    this.lblCheminJeuDeTest.UseVisualStyleBackColor = true;
+   this.lblCheminJeuDeTest.Click += new System.EventHandler(this.lblCheminJeuDeTest_Click);
    this.txtFichierExportEHPA.Location = new System.Drawing.Point(10, 36);
    this.txtFichierExportEHPA.Name = "txtFichierExportEHPA";
    this.txtFichierExportEHPA.Size = new System.Drawing.Size(605, 20);
