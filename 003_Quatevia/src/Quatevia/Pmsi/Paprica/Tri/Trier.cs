@@ -37,7 +37,14 @@ namespace Quatevia.Pmsi.Paprica.Tri
 
 			// Writes the spec to fich1.ssp, the same file used by the first anomaly sort, so the
 			// two sorts must not run concurrently.
-			CreaSspRPSS(RepAppli.Wks + @"\fich1.ssp", fichierAtrier, fichierTrie);
+			try
+			{
+				CreaSspRPSS(RepAppli.Wks + @"\fich1.ssp", fichierAtrier, fichierTrie);
+			}
+			catch
+			{
+				return "";
+			}
 
 			ulong nbLigTraitees, nbLigFiltrees;
 
@@ -116,6 +123,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 				MessageBox.Show("Erreur lors de la création du fichier temporaire de tri du fichier rpss",
 					"Paprica - Tri du fichier RPSS",
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				throw;
 			}
 			finally 
 			{
@@ -281,9 +289,16 @@ namespace Quatevia.Pmsi.Paprica.Tri
 			{
 				Moteur.FichierHospPmsi = RepAppli.Wks + @"HOSPMSI.$$$";
 			}
-			CreaSspHospPmsi(Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicSspTriHospPmsi, 
-				Moteur.FichierHospPmsi , 
-				Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicHospPmsiTrie );
+			try
+			{
+				CreaSspHospPmsi(Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicSspTriHospPmsi, 
+					Moteur.FichierHospPmsi , 
+					Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicHospPmsiTrie );
+			}
+			catch
+			{
+				return false;
+			}
 
 			ulong nbLigTraitees, nbLigFiltrees; 
 			int resultat = Quatevia.Pmsi.Paprica.AppelDllExternes.goTrific(Quatevia.Pmsi.Paprica.Metier.FicAppli.HospPmsi.FicSspTriHospPmsi, out nbLigTraitees, out nbLigFiltrees);
@@ -325,6 +340,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 					MessageBox.Show(messageErreur,						
 						"PAPRICA - Tri du fichier HOSP-PMSI",
 						MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					throw;
 				}
 			}
 			finally
