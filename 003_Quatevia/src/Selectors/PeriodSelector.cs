@@ -67,7 +67,10 @@ namespace Selectors
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ChargerConfiguration(EPOPClientConfiguration obj_ep_config)
         {
-            obj_ep_config = new EPOPClientConfiguration();
+            if (obj_ep_config == null)
+            {
+                obj_ep_config = new EPOPClientConfiguration();
+            }
             obj_ep_config.LoadFromFile();
         }
 
