@@ -58,6 +58,7 @@ namespace StartupChecks
             if (!Moteur.VerificationIntegriteApplication())
             {
                 Application.Exit();
+                return;
             }
 
             StartupLauncher.ParametrageComboBoxPeriode(comboBoxAnnee, comboPeriod);
@@ -70,7 +71,8 @@ namespace StartupChecks
 
         private static void PrologueMethodeFusionSuite(EPOPClientConfiguration config)
         {
-            config = new EPOPClientConfiguration();
+            if (config == null)
+                config = new EPOPClientConfiguration();
             config.LoadFromFile();
         }
 
