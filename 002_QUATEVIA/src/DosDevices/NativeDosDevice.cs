@@ -16,7 +16,7 @@ namespace DosDevices
 
 		private const string DevicePrefix = "\\??\\";
 
-		[DllImport("kernel32.dll", EntryPoint = "DefineDosDevice")]
+		[DllImport("kernel32.dll", EntryPoint = "DefineDosDevice", SetLastError = true)]
 		internal extern static bool DefineDosDevice(uint p0, string p1, string p2);
 
 		[DllImport("Kernel32.dll", EntryPoint = "QueryDosDevice")]
