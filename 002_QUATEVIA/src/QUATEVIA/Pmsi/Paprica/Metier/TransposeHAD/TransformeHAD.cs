@@ -134,7 +134,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.TransposeHAD
             }
             catch (Exception)
             {
-                sERR.WriteLine("Ligne n°" + iNbLues.ToString() + " : erreur de format [" + sIn + "]");
+                if (sERR != null) sERR.WriteLine("Ligne n°" + iNbLues.ToString() + " : erreur de format [" + sIn + "]");
                 iNbKO++;
             }
             finally
