@@ -19,7 +19,7 @@ namespace PeriodSelection
         public static void CheckAndInitialize(ComboBox comboBoxAnnee, ComboBox comboBoxPeriode, EPOPClientConfiguration configuration)
         {
 
-            if (!Moteur.VerificationIntegriteApplication()) Application.Exit();
+            if (!Moteur.VerificationIntegriteApplication()) { Application.Exit(); return; }
 
             ///on charge
             ComboBoxAnnee(comboBoxAnnee, comboBoxPeriode);

@@ -15,6 +15,7 @@ namespace PeriodSelection
             if (Moteur.VerificationIntegriteApplication() == false)
             {
                 Application.Exit();
+                return;
             }
             
             FillPeriodCombos(yearCombo, periodCombo);

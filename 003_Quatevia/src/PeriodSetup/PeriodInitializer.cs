@@ -13,6 +13,7 @@ namespace PeriodSetup
 			if (!Quatevia.Pmsi.Paprica.Metier.Moteur.VerificationIntegriteApplication())
 			{
 				System.Windows.Forms.Application.Exit();
+				return;
 			}
 			FillPeriodLists(yearCombo, periodCombo);
 			// If the working folder cannot be cleaned, the client settings are not loaded.

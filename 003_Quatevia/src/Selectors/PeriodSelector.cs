@@ -16,10 +16,10 @@ namespace Selectors
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void Prepare(ComboBox cmbAnnee, ComboBox cmbPeriode, EPOPClientConfiguration ep_config)
         {
-            // Exit only queues the shutdown; the steps below still run.
             if (!Moteur.VerificationIntegriteApplication())
             {
                 System.Windows.Forms.Application.Exit();
+                return;
             }
 
             RemplirListes(cmbAnnee, cmbPeriode);

@@ -142,6 +142,7 @@ namespace Quatevia.Pmsi.Paprica
             if (!Etapes.Traitement.VerificationSignature(sSign))
             {
                 Application.Exit();
+                return;
             }
 
             //vérifier la base de données ...
