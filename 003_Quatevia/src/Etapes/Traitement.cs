@@ -185,7 +185,10 @@ namespace Etapes
                 return false;
             }
 
-            this.CreaSspRapssMod(sPath + "\\fich1.ssp", sPath + "\\ficinterra.txt", sPath + "\\ficinterra.txt.srt");
+            if (!this.CreaSspRapssMod(sPath + "\\fich1.ssp", sPath + "\\ficinterra.txt", sPath + "\\ficinterra.txt.srt"))
+            {
+                return false;
+            }
 
             ulong ulLue, ulEcrit;
 
@@ -1101,7 +1104,10 @@ namespace Etapes
         {
             string sTempFile = wksPath + "\\fic_entree.bis.txt";
             string sOutput = wksPath + "\\fic_entree.srt";
-            CreaSspRPSS(wksPath + "\\fich1.ssp", sTempFile, sOutput);
+            if (!CreaSspRPSS(wksPath + "\\fich1.ssp", sTempFile, sOutput))
+            {
+                return "";
+            }
 
             ulong ulLue, ulEcrit;
 
@@ -1114,7 +1120,10 @@ namespace Etapes
         public bool TriAnoHosp(string sPath)
         {
 
-            this.CreaSspAno1(sPath + "\\fich1.ssp", g_Ano, sPath + "\\anohosp1b.srt");
+            if (!this.CreaSspAno1(sPath + "\\fich1.ssp", g_Ano, sPath + "\\anohosp1b.srt"))
+            {
+                return false;
+            }
 
             ulong ulLue, ulEcrit, ulDupl;
 
@@ -1123,7 +1132,10 @@ namespace Etapes
                 return false;
             }
 
-            this.CreaSspAno2(sPath + "\\fich1.ssp", sPath + "\\anohosp1b.srt", sPath + "\\anohosp1.srt");
+            if (!this.CreaSspAno2(sPath + "\\fich1.ssp", sPath + "\\anohosp1b.srt", sPath + "\\anohosp1.srt"))
+            {
+                return false;
+            }
 
             ulong ulLue1;
 
@@ -1140,7 +1152,10 @@ namespace Etapes
                 this.g_Hosp = this.wksPath + "\\HOSPMSI.$$$";
             }
 
-            this.CreaSspHosp(sPath + "\\fich1.ssp", this.g_Hosp, sPath + "\\hospmsi1.srt");
+            if (!this.CreaSspHosp(sPath + "\\fich1.ssp", this.g_Hosp, sPath + "\\hospmsi1.srt"))
+            {
+                return false;
+            }
 
             ulong ulLue, ulEcrit;
 
@@ -1157,7 +1172,10 @@ namespace Etapes
             Util.TriAnoPmsi(fichierLog);
             Util.TriAnoPmsi(fichierErr);
 
-            CreaSspPmsi1(sPath + "\\fich2.ssp", sPath + "\\ano.fmt4", sPath + "\\ANO-PMSI.$$$.srt1");
+            if (!CreaSspPmsi1(sPath + "\\fich2.ssp", sPath + "\\ano.fmt4", sPath + "\\ANO-PMSI.$$$.srt1"))
+            {
+                return false;
+            }
 
             ulong ulLue, ulEcrit1, ulEcrit;
 
@@ -1169,7 +1187,10 @@ namespace Etapes
             // On enlève la double clé
             Util.EcriDoubCleRss(fichierErr);
 
-            CreaSspPmsi2(sPath + "\\fich2.ssp", sPath + "\\ANO-PMSI.$$$.srt1", sPath + "\\ANO-PMSI.$$$.srt", fichierErr);
+            if (!CreaSspPmsi2(sPath + "\\fich2.ssp", sPath + "\\ANO-PMSI.$$$.srt1", sPath + "\\ANO-PMSI.$$$.srt", fichierErr))
+            {
+                return false;
+            }
 
             // Modification du fichier de log
             ulong ulDupl;
@@ -1187,7 +1208,7 @@ namespace Etapes
             }
             return true;
         }
-        public void CreaSspRPSS(string sFicSsp, string sInput, string sOutput)
+        public bool CreaSspRPSS(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1219,9 +1240,11 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
-        private void CreaSspAno1(string sFicSsp, string sInput, string sOutput)
+        private bool CreaSspAno1(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1251,9 +1274,11 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
-        private void CreaSspAno2(string sFicSsp, string sInput, string sOutput)
+        private bool CreaSspAno2(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1284,10 +1309,12 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
 
         }
-        private void CreaSspHosp(string sFicSsp, string sInput, string sOutput)
+        private bool CreaSspHosp(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1320,9 +1347,11 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
-        public void CreaSspPmsi1(string sFicSsp, string sInput, string sOutput)
+        public bool CreaSspPmsi1(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1355,9 +1384,11 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
-        public void CreaSspPmsi2(string sFicSsp, string sInput, string sOutput, string fichierErr)
+        public bool CreaSspPmsi2(string sFicSsp, string sInput, string sOutput, string fichierErr)
         {
 
             try
@@ -1391,10 +1422,12 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
 
-        public void CreaSspRapssMod(string sFicSsp, string sInput, string sOutput)
+        public bool CreaSspRapssMod(string sFicSsp, string sInput, string sOutput)
         {
 
             try
@@ -1425,7 +1458,9 @@ namespace Etapes
             catch
             {
                 MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire", "Avertissement", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
 
         #endregion
