@@ -151,9 +151,16 @@ namespace Quatevia.Pmsi.Paprica.Tri
 
 		#region tri 1
 
-		CreaSspAno1(Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospNoAdmin , 
-			Moteur.FichierAnoHosp, 
-			Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrieIntermediaire);
+		try
+		{
+			CreaSspAno1(Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospNoAdmin , 
+				Moteur.FichierAnoHosp, 
+				Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrieIntermediaire);
+		}
+		catch
+		{
+			return false;
+		}
 
 		ulong nbLigTraitees1, nbLigFiltrees1; 
 		int resultat1 = AppelDllExternes.goTrific(Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospNoAdmin , out nbLigTraitees1, out nbLigFiltrees1);
@@ -167,10 +174,17 @@ namespace Quatevia.Pmsi.Paprica.Tri
 
 		#region tri 2
 
-		CreaSspAno2(
-			Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospDoublons , 
-			Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrieIntermediaire,
-			Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrie);
+		try
+		{
+			CreaSspAno2(
+				Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospDoublons , 
+				Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrieIntermediaire,
+				Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicAnoHospTrie);
+		}
+		catch
+		{
+			return false;
+		}
 
 		ulong nbLigTraitees2, nbLigFiltrees2; 
 		int resultat2 = AppelDllExternes.goTrific(Quatevia.Pmsi.Paprica.Metier.FicAppli.AnoHosp.FicSspTriAnoHospDoublons, out nbLigTraitees2, out nbLigFiltrees2);
@@ -231,6 +245,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 				MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire",
 					"Avertissement", 
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				throw;
 
 			}	
 		
@@ -275,6 +290,7 @@ namespace Quatevia.Pmsi.Paprica.Tri
 				MessageBox.Show("Erreur dans l'ouverture d'un fichier temporaire",
 					"Avertissement", 
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				throw;
 			}	
 		}
 		#endregion
