@@ -52,11 +52,16 @@ namespace CursorHolder
 				{
 					using (StreamWriter sortie = new StreamWriter(fichierSortie, false, Encoding.Default))
 					{
+						var lignes = new System.Collections.Generic.List<string>();
+						while ((ligne = entree.ReadLine()) != null)
+							lignes.Add(ligne);
+						int pos = 0;
 						while (lecteur.Read())
 						{
 							lignesLues = true;
-							while ((ligne = entree.ReadLine()) != null)
+							for (int i = pos; i < lignes.Count; i++)
 							{
+								ligne = lignes[i];
 								numEnt = ligne.Substring(41, 9).Trim().PadLeft(9, '0');
 								numFact = ligne.Substring(50, 9).Trim().PadLeft(9, '0');
 								if (lecteur[StringDecoder.ac("TgBVAE0ARQBOAFQA")].ToString() != numEnt)
@@ -79,6 +84,7 @@ namespace CursorHolder
 								ligneSortie = ligneSortie + StringDecoder.ac("OQA=");
 								ligneSortie = ligneSortie + "".PadLeft(10, ' ');
 								sortie.WriteLine(ligneSortie);
+								pos = i + 1;
 								break;
 							}
 						}

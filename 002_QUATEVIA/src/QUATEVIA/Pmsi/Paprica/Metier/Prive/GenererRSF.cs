@@ -76,17 +76,22 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
 
                 // Each RSF_NULL row is looked for in the sorted file by reading forward from where
                 // the previous match stopped. The match only works if both are in the same
-                // (NUMENT, NUMFACT) order; a row with no match uses up the rest of the file.
+                // (NUMENT, NUMFACT) order; a row with no match leaves the position unchanged.
                 using (ficRSFFiltreTrie = new StreamReader(Moteur.FichierRPSSFiltreTrie, System.Text.Encoding.Default))
                 {
                     using (ficRSFNulles = new StreamWriter(FicOut, false, System.Text.Encoding.Default))
                     {
                         //## Parcours le fichier RSF filtré et TRIE
+                        var lignes = new System.Collections.Generic.List<string>();
+                        while ((ligne = ficRSFFiltreTrie.ReadLine()) != null)
+                            lignes.Add(ligne);
+                        int pos = 0;
                         while (rdr.Read())
                         {
                             existe = true;
-                            while ((ligne = ficRSFFiltreTrie.ReadLine()) != null)
+                            for (int i = pos; i < lignes.Count; i++)
                             {
+                                ligne = lignes[i];
                                 // Numbers are zero-padded to 9 characters so they compare equal to
                                 // the padded keys stored in the database.
                                 essmes = ligne.Substring(41, 9).Trim().PadLeft(9, '0');
@@ -110,6 +115,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
 
                                     ficRSFNulles.WriteLine(chaine);
 
+                                    pos = i + 1;
                                     break;
                                 }
                             }
