@@ -103,6 +103,10 @@ internal partial class CcamImportHelpers
 			{
 				CloseReader(oleDbDataReader);
 			}
+			if (oleDbConnection != null)
+			{
+				oleDbConnection.Close();
+			}
 		}
 
 		return result;
