@@ -6,7 +6,7 @@ using System.Text;
 using Quatevia.Pmsi.Paprica.Metier;
 using Quatevia.Pmsi.Paprica.Metier.Prive;
 
-namespace o9tqFBB9RfAIsfR3Gl
+namespace ConsigneExport
 {
    //---------------------------------------------------------------------------
    internal class RecordExporter
@@ -524,4 +524,4 @@ namespace o9tqFBB9RfAIsfR3Gl
          } //- fin using
       } //- fin ExportTwoQueryReport()
    } //- fin class RecordExporter
-} //- fin namespace o9tqFBB9RfAIsfR3Gl
+} //- fin namespace ConsigneExport
