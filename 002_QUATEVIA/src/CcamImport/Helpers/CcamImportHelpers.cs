@@ -185,7 +185,7 @@ internal partial class CcamImportHelpers
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static int ParseDateKey(object a)
 	{
-		return kISg5v3NP((string)a);
+		return DaysSince1980((string)a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -30,7 +30,7 @@ namespace App.About
 
         public AboutDialog()
         {
-            Startup.Setup.YwTihQgzAcycX();
+            Startup.Setup.Initialize();
             this.InitializeComponent();
             // This must follow InitializeComponent, which assigns its own placeholder texts to the
             // caption and labels and would otherwise overwrite these.

@@ -148,7 +148,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Public
                 File.Copy(Moteur.FichierLEG + StringResources.DasRAC9RY(782), Moteur.FichierLogLEG, true);
                 Moteur._leTemps.Renseigne(StringResources.DasRAC9RY(802));
 
-                if (!ChainValidator.hUXR1np6O())
+                if (!ChainValidator.Validate())
                     return false;
 
 
