@@ -27,7 +27,7 @@ namespace RecordExport
 
             lBoolOk = RegexMatches(GetNumEntree(pTypeRSFL), CcamImport.Resources.TemplateStore.EncodedTemplate);
             if (!lBoolOk)
-                SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, sp4SIZX3Z());
+                SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceNumEntreeFormat());
 
             lBoolOk = RegexMatches(GetNumImmat(pTypeRSFL), StringDecoder.ac(""));
             if (!lBoolOk)
@@ -37,7 +37,7 @@ namespace RecordExport
             if (!lBoolOk)
                 SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourcePi());
 
-            lBoolOk = RegexMatches(IrlaptHxA(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAzAH0AJAA="));
+            lBoolOk = RegexMatches(GetLabBeneficiaryRank(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAzAH0AJAA="));
             if (!lBoolOk)
                 SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceMh());
 
@@ -49,100 +49,100 @@ namespace RecordExport
             }
             else
             {
-                SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, Owai6BKBK());
+                SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceNumFactureFormat());
             }
 
-            lBoolOk = RegexMatches(A94V4Hol1h(pTypeRSFL), StringDecoder.ac("XgAoADAAMAB8ADAAMwB8ADAANAB8ADAANQB8ADAANgB8ADAANwB8ADEAMAB8ADEAMQB8ADEAMgB8ADEAMwB8ADEANAB8ADEANQB8ADEANgB8ADEANwB8ADEAOQB8ADIAMAB8ADIAMQB8ADIAMgB8ADIAMwB8ADIANAB8ADMANQB8ADMANwB8ADMAOAB8ADMAOQApACQA"));
+            lBoolOk = RegexMatches(GetLabTreatmentMode(pTypeRSFL), StringDecoder.ac("XgAoADAAMAB8ADAAMwB8ADAANAB8ADAANQB8ADAANgB8ADAANwB8ADEAMAB8ADEAMQB8ADEAMgB8ADEAMwB8ADEANAB8ADEANQB8ADEANgB8ADEANwB8ADEAOQB8ADIAMAB8ADIAMQB8ADIAMgB8ADIAMwB8ADIANAB8ADMANQB8ADMANwB8ADMAOAB8ADMAOQApACQA"));
             if (!lBoolOk)
                 SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceMm());
 
-            lBoolOk = RegexMatches(kn(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAzAH0AJAA="));
+            lBoolOk = RegexMatches(GetLabServiceDiscipline(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAzAH0AJAA="));
             if (!lBoolOk)
                 SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceKl());
 
             //Acte 1
-            if (IsNotEqual(r9gV2Ud7OZ(PyPVL4l7hf(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActDate1(pTypeRSFL)), string.Empty))
             {
-                if (!VerifyDateFormat(PyPVL4l7hf(pTypeRSFL)))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, XPgVJptyAC());
+                if (!VerifyDateFormat(GetLabActDate1(pTypeRSFL)))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActDate1());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(N9dVKxOnhH(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActQuantity1(pTypeRSFL)), string.Empty))
             {
-                if (!RegexMatches(N9dVKxOnhH(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, cdsVNPJ5yO());
+                if (!RegexMatches(GetLabActQuantity1(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActQuantity1());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(xQkVyFUf9Z(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActCode1(pTypeRSFL)), string.Empty))
             {
-                if (!BnXVu3Qe2s(cachedFunction, xQkVyFUf9Z(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, vUcV8xAdAU());
+                if (!ExistsNabmActCode(cachedFunction, GetLabActCode1(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActCode1());
             }
 
             //Acte 2
-            if (IsNotEqual(r9gV2Ud7OZ(DXKVMMh9N3(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActDate2(pTypeRSFL)), string.Empty))
             {
-                if (!VerifyDateFormat(DXKVMMh9N3(pTypeRSFL)))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, CV9VRl7Qqo());
+                if (!VerifyDateFormat(GetLabActDate2(pTypeRSFL)))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActDate2());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(DptV6YEUsr(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActQuantity2(pTypeRSFL)), string.Empty))
             {
-                if (!RegexMatches(DptV6YEUsr(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, cUIVwTAmQc());
+                if (!RegexMatches(GetLabActQuantity2(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActQuantity2());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(MEtV5Rp9ru(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActCode2(pTypeRSFL)), string.Empty))
             {
-                if (!BnXVu3Qe2s(cachedFunction, MEtV5Rp9ru(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, ko());
+                if (!ExistsNabmActCode(cachedFunction, GetLabActCode2(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActCode2());
             }
 
             //Acte 3
-            if (IsNotEqual(r9gV2Ud7OZ(p0EVq47hvd(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActDate3(pTypeRSFL)), string.Empty))
             {
-                if (!VerifyDateFormat(p0EVq47hvd(pTypeRSFL)))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, tp4VY0t05j());
+                if (!VerifyDateFormat(GetLabActDate3(pTypeRSFL)))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActDate3());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(GRJVcDlWdK(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActQuantity3(pTypeRSFL)), string.Empty))
             {
-                if (!RegexMatches(GRJVcDlWdK(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, VSlVsn2FXJ());
+                if (!RegexMatches(GetLabActQuantity3(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActQuantity3());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(lkRVevA5Y9(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActCode3(pTypeRSFL)), string.Empty))
             {
-                if (!BnXVu3Qe2s(cachedFunction, lkRVevA5Y9(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, snUVhumD1l());
+                if (!ExistsNabmActCode(cachedFunction, GetLabActCode3(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActCode3());
             }
 
             //Acte 4
-            if (IsNotEqual(r9gV2Ud7OZ(HjUVxUot6E(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActDate4(pTypeRSFL)), string.Empty))
             {
-                if (!VerifyDateFormat(HjUVxUot6E(pTypeRSFL)))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, IJmVkkb5He());
+                if (!VerifyDateFormat(GetLabActDate4(pTypeRSFL)))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActDate4());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(Z8YV1q1uDC(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActQuantity4(pTypeRSFL)), string.Empty))
             {
-                if (!RegexMatches(Z8YV1q1uDC(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, iwhVXxtOHL());
+                if (!RegexMatches(GetLabActQuantity4(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActQuantity4());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(mKEVoffnYM(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActCode4(pTypeRSFL)), string.Empty))
             {
-                if (!BnXVu3Qe2s(cachedFunction, mKEVoffnYM(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, MWhVTyjy38());
+                if (!ExistsNabmActCode(cachedFunction, GetLabActCode4(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActCode4());
             }
 
             //Acte 5
-            if (IsNotEqual(r9gV2Ud7OZ(xTEVCCKNvy(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActDate5(pTypeRSFL)), string.Empty))
             {
-                if (!VerifyDateFormat(xTEVCCKNvy(pTypeRSFL)))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, SUAVvAbyX4());
+                if (!VerifyDateFormat(GetLabActDate5(pTypeRSFL)))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActDate5());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(bQ5VWtYM2f(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActQuantity5(pTypeRSFL)), string.Empty))
             {
-                if (!RegexMatches(bQ5VWtYM2f(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, kp());
+                if (!RegexMatches(GetLabActQuantity5(pTypeRSFL), StringDecoder.ac("XgBcAGQAewAyAH0AJAA=")))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActQuantity5());
             }
-            if (IsNotEqual(r9gV2Ud7OZ(kq(pTypeRSFL)), string.Empty))
+            if (IsNotEqual(TrimText(GetLabActCode5(pTypeRSFL)), string.Empty))
             {
-                if (!BnXVu3Qe2s(cachedFunction, kq(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
-                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, J01VbaVfnW());
+                if (!ExistsNabmActCode(cachedFunction, GetLabActCode5(pTypeRSFL), ConcatPair(RepAppli.Ref, StringDecoder.ac("XABuAGEAYgBtAC4AcgBlAGYA"))))
+                    SaveRsfValue(StringDecoder.ac("UgBTAEYATAA="), pTypeRSFL, GetSourceLabActCode5());
             }
 
             //Ecriture de la ligne
@@ -155,30 +155,30 @@ namespace RecordExport
             AppendText(lStringBuilder, GetNumEntree(pTypeRSFL));
             AppendText(lStringBuilder, GetNumImmat(pTypeRSFL));
             AppendText(lStringBuilder, GetCleImmat(pTypeRSFL));
-            AppendText(lStringBuilder, IrlaptHxA(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabBeneficiaryRank(pTypeRSFL));
             AppendText(lStringBuilder, GetNumFacture(pTypeRSFL));
-            AppendText(lStringBuilder, A94V4Hol1h(pTypeRSFL));
-            AppendText(lStringBuilder, kn(pTypeRSFL));
-            AppendText(lStringBuilder, SubstringOf(PyPVL4l7hf(pTypeRSFL), 0, 2));
-            AppendText(lStringBuilder, GetMoisAnDate(PyPVL4l7hf(pTypeRSFL)));
-            AppendText(lStringBuilder, N9dVKxOnhH(pTypeRSFL));
-            AppendText(lStringBuilder, xQkVyFUf9Z(pTypeRSFL));
-            AppendText(lStringBuilder, SubstringOf(DXKVMMh9N3(pTypeRSFL), 0, 2));
-            AppendText(lStringBuilder, GetMoisAnDate(DXKVMMh9N3(pTypeRSFL)));
-            AppendText(lStringBuilder, DptV6YEUsr(pTypeRSFL));
-            AppendText(lStringBuilder, MEtV5Rp9ru(pTypeRSFL));
-            AppendText(lStringBuilder, SubstringOf(p0EVq47hvd(pTypeRSFL), 0, 2));
-            AppendText(lStringBuilder, GetMoisAnDate(p0EVq47hvd(pTypeRSFL)));
-            AppendText(lStringBuilder, GRJVcDlWdK(pTypeRSFL));
-            AppendText(lStringBuilder, lkRVevA5Y9(pTypeRSFL));
-            AppendText(lStringBuilder, SubstringOf(HjUVxUot6E(pTypeRSFL), 0, 2));
-            AppendText(lStringBuilder, GetMoisAnDate(HjUVxUot6E(pTypeRSFL)));
-            AppendText(lStringBuilder, Z8YV1q1uDC(pTypeRSFL));
-            AppendText(lStringBuilder, mKEVoffnYM(pTypeRSFL));
-            AppendText(lStringBuilder, SubstringOf(xTEVCCKNvy(pTypeRSFL), 0, 2));
-            AppendText(lStringBuilder, GetMoisAnDate(xTEVCCKNvy(pTypeRSFL)));
-            AppendText(lStringBuilder, bQ5VWtYM2f(pTypeRSFL));
-            AppendText(lStringBuilder, kq(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabTreatmentMode(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabServiceDiscipline(pTypeRSFL));
+            AppendText(lStringBuilder, SubstringOf(GetLabActDate1(pTypeRSFL), 0, 2));
+            AppendText(lStringBuilder, GetMoisAnDate(GetLabActDate1(pTypeRSFL)));
+            AppendText(lStringBuilder, GetLabActQuantity1(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabActCode1(pTypeRSFL));
+            AppendText(lStringBuilder, SubstringOf(GetLabActDate2(pTypeRSFL), 0, 2));
+            AppendText(lStringBuilder, GetMoisAnDate(GetLabActDate2(pTypeRSFL)));
+            AppendText(lStringBuilder, GetLabActQuantity2(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabActCode2(pTypeRSFL));
+            AppendText(lStringBuilder, SubstringOf(GetLabActDate3(pTypeRSFL), 0, 2));
+            AppendText(lStringBuilder, GetMoisAnDate(GetLabActDate3(pTypeRSFL)));
+            AppendText(lStringBuilder, GetLabActQuantity3(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabActCode3(pTypeRSFL));
+            AppendText(lStringBuilder, SubstringOf(GetLabActDate4(pTypeRSFL), 0, 2));
+            AppendText(lStringBuilder, GetMoisAnDate(GetLabActDate4(pTypeRSFL)));
+            AppendText(lStringBuilder, GetLabActQuantity4(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabActCode4(pTypeRSFL));
+            AppendText(lStringBuilder, SubstringOf(GetLabActDate5(pTypeRSFL), 0, 2));
+            AppendText(lStringBuilder, GetMoisAnDate(GetLabActDate5(pTypeRSFL)));
+            AppendText(lStringBuilder, GetLabActQuantity5(pTypeRSFL));
+            AppendText(lStringBuilder, GetLabActCode5(pTypeRSFL));
 
             return lStringBuilder.ToString();
         }

@@ -17,9 +17,9 @@ namespace RecordExport
         /// unchanged, and the button the user clicked comes back as the result.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static DialogResult ShowMessageBox(object a, object b, MessageBoxButtons @as, MessageBoxIcon bd)
+        internal static DialogResult ShowMessageBox(object a, object b, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            DialogResult ReturnValue = MessageBox.Show((string)a, (string)b, @as, bd);
+            DialogResult ReturnValue = MessageBox.Show((string)a, (string)b, buttons, icon);
             return ReturnValue;
         }
 
@@ -88,9 +88,9 @@ namespace RecordExport
         /// the cast throws.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SaveRsfValue(object a, object b, object @as)
+        internal static void SaveRsfValue(object a, object b, object errorCode)
         {
-            WriteErrorRecord((string)a, (TypeRSF)b, (string)@as);
+            WriteErrorRecord((string)a, (TypeRSF)b, (string)errorCode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -639,9 +639,9 @@ namespace RecordExport
         /// check the length of fixed-width fields first.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object SubstringOf(object a, int b, int @as)
+        internal static object SubstringOf(object a, int b, int length)
         {
-            object ReturnValue = ((string)a).Substring(b, @as);
+            object ReturnValue = ((string)a).Substring(b, length);
             return ReturnValue;
         }
 
@@ -673,9 +673,9 @@ namespace RecordExport
         /// negative width throws ArgumentOutOfRangeException.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object PadLeftText(object a, int b, char @as)
+        internal static object PadLeftText(object a, int b, char paddingChar)
         {
-            object ReturnValue = ((string)a).PadLeft(b, @as);
+            object ReturnValue = ((string)a).PadLeft(b, paddingChar);
             return ReturnValue;
         }
 
@@ -764,9 +764,9 @@ namespace RecordExport
         /// returning false.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool ExistsActCode(object a, object b, object @as)
+        internal static bool ExistsActCode(object a, object b, object referencePath)
         {
-            bool ReturnValue = ((Function)a).ExistCodeActe((string)b, (string)@as);
+            bool ReturnValue = ((Function)a).ExistCodeActe((string)b, (string)referencePath);
             return ReturnValue;
         }
 
