@@ -12,134 +12,134 @@ namespace Reporting {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DescribeValue(object value)
         {
-            bool valid = RTf2W3NM03WfmoWUhjq(INVRxMNtaZlCiCVsxoB(value), StringResources.StringTable.STjqu4mCA(17322));
+            bool valid = IsRegexMatch(GetRsfhFinessJur(value), StringResources.StringTable.STjqu4mCA(17322));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17370), value, SMhmhXNV3xNrAY4CN1S());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17370), value, GetErrorFmtFinessJur());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(lPSHLINKxK6YqKd20AZ(value), StringResources.StringTable.STjqu4mCA(17382));
+            valid = IsRegexMatch(GetRsfhFinessEtab(value), StringResources.StringTable.STjqu4mCA(17382));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17430), value, Ufy2NPNLM4ohBhiONoJ());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17430), value, GetErrorFmtFinessGeo());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(cukWJcNFPjF1y03FPm3(value), Constants.n.JTfqbwEd7);
+            valid = IsRegexMatch(GetRsfhEntryNumber(value), Constants.n.JTfqbwEd7);
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17442), value, Bm8WEBNGI03Oay4LZKi());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17442), value, GetErrorFmtNumEnt());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(qV0b0xN0Z7CncrSmHCJ(value), StringResources.StringTable.STjqu4mCA(17454));
+            valid = IsRegexMatch(GetRsfhInsuredNumber(value), StringResources.StringTable.STjqu4mCA(17454));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17512), value, n5mW0WN7sWYZk5FSima());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17512), value, GetErrorFmtImmat());
             }
 
             // This check takes two fields together, unlike the single-field format checks around
             // it.
-            valid = VWjVyUNvXpLH0Hwxfto(qV0b0xN0Z7CncrSmHCJ(value), yObCRRNE2kyJN7EXVyl(value));
+            valid = IsNirKeyValid(GetRsfhInsuredNumber(value), GetRsfhInsuredKey(value));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17524), value, JqLJtBNPpb0osvyKE45());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17524), value, GetErrorValCleImmat());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(unRP31N2Zt093N8CWUt(value), StringResources.StringTable.STjqu4mCA(17536));
+            valid = IsRegexMatch(GetRsfhBeneficiaryRank(value), StringResources.StringTable.STjqu4mCA(17536));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17554), value, yOe904N4RGZhj43NhO8());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17554), value, GetErrorFmtRang());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(VQjNlCNuFXCISjfE7yQ(value), StringResources.StringTable.STjqu4mCA(17566));
+            valid = IsRegexMatch(GetRsfhInvoiceNumber(value), StringResources.StringTable.STjqu4mCA(17566));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17584), value, PQQeDYNTriJo4QCuxCp());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17584), value, GetErrorFmtNumFac());
             }
-            else if (cf(VQjNlCNuFXCISjfE7yQ(value), StringResources.StringTable.STjqu4mCA(17596)))
+            else if (cf(GetRsfhInvoiceNumber(value), StringResources.StringTable.STjqu4mCA(17596)))
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17618), value, saUeIkNrrVR6rHObf1Q());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17618), value, GetErrorValNumFac());
             }
 
             // The stay start date goes through a different check from the string fields, and its
             // error uses a value rather than a format message.
-            bool dateValid = YBkDuJpla7Z1cM9rZt1(GetRsfhStayStartDate(value));
+            bool dateValid = IsDateFormatValid(GetRsfhStayStartDate(value));
             if (!dateValid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17630), value, GetErrorValStayStartDate());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17630), value, GetErrorValStayStartDate());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhUcdCode(value), StringResources.StringTable.STjqu4mCA(17642));
+            valid = IsRegexMatch(GetRsfhUcdCode(value), StringResources.StringTable.STjqu4mCA(17642));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17660), value, GetErrorFmtUcdCode());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17660), value, GetErrorFmtUcdCode());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhCoefficient(value), StringResources.StringTable.STjqu4mCA(17672));
+            valid = IsRegexMatch(GetRsfhCoefficient(value), StringResources.StringTable.STjqu4mCA(17672));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17690), value, GetErrorFmtFractionCoefficient());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17690), value, GetErrorFmtFractionCoefficient());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhUnitPrice(value), StringResources.StringTable.STjqu4mCA(17702));
+            valid = IsRegexMatch(GetRsfhUnitPrice(value), StringResources.StringTable.STjqu4mCA(17702));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17720), value, GetErrorFmtPurchaseUnitPrice());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17720), value, GetErrorFmtPurchaseUnitPrice());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhUnitIndemnityGap(value), StringResources.StringTable.STjqu4mCA(17732));
+            valid = IsRegexMatch(GetRsfhUnitIndemnityGap(value), StringResources.StringTable.STjqu4mCA(17732));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17750), value, GetErrorFmtUnitIndemnityGap());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17750), value, GetErrorFmtUnitIndemnityGap());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhTotalIndemnityGap(value), StringResources.StringTable.STjqu4mCA(17762));
+            valid = IsRegexMatch(GetRsfhTotalIndemnityGap(value), StringResources.StringTable.STjqu4mCA(17762));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17780), value, GetErrorFmtTotalIndemnityGap());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17780), value, GetErrorFmtTotalIndemnityGap());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhQuantity(value), StringResources.StringTable.STjqu4mCA(17792));
+            valid = IsRegexMatch(GetRsfhQuantity(value), StringResources.StringTable.STjqu4mCA(17792));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17810), value, GetErrorValQuantity());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17810), value, GetErrorValQuantity());
             }
 
-            valid = RTf2W3NM03WfmoWUhjq(GetRsfhTotalInvoice(value), StringResources.StringTable.STjqu4mCA(17822));
+            valid = IsRegexMatch(GetRsfhTotalInvoice(value), StringResources.StringTable.STjqu4mCA(17822));
             if (!valid)
             {
-                YI0uwiNhk8nhtvUracI(StringResources.StringTable.STjqu4mCA(17840), value, GetErrorFmtTotalInvoice());
+                RecordFormatError(StringResources.StringTable.STjqu4mCA(17840), value, GetErrorFmtTotalInvoice());
             }
 
             // The output order differs from the check order: the field read at line 109 is written
             // twice and the field read at line 110 also appears again later, so the same value can
             // sit at more than one position. Keep this order when adding or moving fields.
             StringBuilder builder = new StringBuilder();
-            Qsbb6dpEFCeGpE9tK4D(builder, cukWJcNFPjF1y03FPm3(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, VQjNlCNuFXCISjfE7yQ(value));
+            AppendField(builder, GetRsfhEntryNumber(value));
+            AppendField(builder, GetRsfhInvoiceNumber(value));
             // A fixed text piece from the string table, not a field of the value, sits between the
             // leading fields and the rest.
-            Qsbb6dpEFCeGpE9tK4D(builder, StringResources.StringTable.STjqu4mCA(17852));
-            Qsbb6dpEFCeGpE9tK4D(builder, INVRxMNtaZlCiCVsxoB(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, lPSHLINKxK6YqKd20AZ(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, cukWJcNFPjF1y03FPm3(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, qV0b0xN0Z7CncrSmHCJ(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, yObCRRNE2kyJN7EXVyl(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, unRP31N2Zt093N8CWUt(value));
-            Qsbb6dpEFCeGpE9tK4D(builder, VQjNlCNuFXCISjfE7yQ(value));
+            AppendField(builder, StringResources.StringTable.STjqu4mCA(17852));
+            AppendField(builder, GetRsfhFinessJur(value));
+            AppendField(builder, GetRsfhFinessEtab(value));
+            AppendField(builder, GetRsfhEntryNumber(value));
+            AppendField(builder, GetRsfhInsuredNumber(value));
+            AppendField(builder, GetRsfhInsuredKey(value));
+            AppendField(builder, GetRsfhBeneficiaryRank(value));
+            AppendField(builder, GetRsfhInvoiceNumber(value));
             // The stay start date goes in as two pieces: a substring from index 0 with length 2,
             // then the result of a second helper on the same date. If the date is shorter than 2
             // characters, a standard substring call would throw here, even after the date check
             // above reported an error.
-            Qsbb6dpEFCeGpE9tK4D(builder, pK1o3IpvjZ9ZOwA3P2T(GetRsfhStayStartDate(value), 0, 2));
-            Qsbb6dpEFCeGpE9tK4D(builder, cOoeIrpPh09rKpQ36bx(GetRsfhStayStartDate(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, GetRsfhUcdCode(value));
+            AppendField(builder, TakeSubstring(GetRsfhStayStartDate(value), 0, 2));
+            AppendField(builder, FormatMonthYear(GetRsfhStayStartDate(value)));
+            AppendField(builder, GetRsfhUcdCode(value));
             // All numeric fields go through the same helper before they are appended.
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhCoefficient(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhUnitPrice(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhUnitIndemnityGap(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhTotalIndemnityGap(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhQuantity(value)));
-            Qsbb6dpEFCeGpE9tK4D(builder, CbfG9mp2kKhKWY1ff6C(GetRsfhTotalInvoice(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhCoefficient(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhUnitPrice(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhUnitIndemnityGap(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhTotalIndemnityGap(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhQuantity(value)));
+            AppendField(builder, SafeConvertToNumber(GetRsfhTotalInvoice(value)));
             return builder.ToString();
         }
     }
