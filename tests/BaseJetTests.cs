@@ -58,8 +58,13 @@ namespace Paprica.Tests
 			string rep = RepSortie();
 			CFichComp fc = new CFichComp(Moteur.ProviderBddPaprica);
 			Assert.Equal(0, fc.CreerTabCor(Outils.Donnee("jet_nosej.txt"), Fmt("nosej_noseq.fmt"), rep));
-			Assert.Equal(0, fc.Creer_RAPSS_Admin(Outils.Donnee("jet_sseq.txt"), Fmt("rapss_nosej_sseq.fmt"), rep));
-			Assert.Equal(0, fc.tt_MED(Outils.Finess, "2009", "1", Outils.Donnee("med.txt"), Fmt("med_pat.fmt"), rep));
+			// Le 05/01/2009 du séjour 2 n'est couvert que par une sous-séquence de la séquence
+			// 00009, pas de la sienne (00002) : sa ligne ne reprend pas les n° de la précédente
+			string sseq = rep + "sseq_test.txt", med = rep + "med_test.txt";
+			File.WriteAllLines(sseq, Outils.Lignes("jet_sseq.txt").Concat(new[] { "SEJ00000000000000002" + "00009" + "0003" + "0001" + "0101200909012009" }));
+			File.WriteAllLines(med, Outils.Lignes("med.txt").Concat(new[] { "31000000101SEJ00000000000000002000000000105012009050120099000002                 1        801            " }));
+			Assert.Equal(0, fc.Creer_RAPSS_Admin(sseq, Fmt("rapss_nosej_sseq.fmt"), rep));
+			Assert.Equal(0, fc.tt_MED(Outils.Finess, "2009", "1", med, Fmt("med_pat.fmt"), rep));
 
 			// Lignes 1 et 2 de med.txt : séquence et sous-séquence dont les dates (CLNG) couvrent
 			// l'administration, délai CVDate(administration) - CVDate(entrée) en jours (entrée le
@@ -67,7 +72,8 @@ namespace Paprica.Tests
 			string fin = "1" + new string(' ', 30);
 			Assert.Equal(new[] {
 				"310000001" + "06" + "2009" + "01" + "00001" + "0001" + "0001" + "000001" + "9000001  " + "0000000002" + "0000000150" + "01" + "2009" + "0021" + fin,
-				"310000001" + "06" + "2009" + "01" + "00002" + "0001" + "0002" + "000001" + "9000002  " + "0000000001" + "0000000080" + "01" + "2009" + "0019" + fin },
+				"310000001" + "06" + "2009" + "01" + "00002" + "0001" + "0002" + "000001" + "9000002  " + "0000000001" + "0000000080" + "01" + "2009" + "0019" + fin,
+				"310000001" + "06" + "2009" + "01" + "00002" + "0000" + "0000" + "000001" + "9000002  " + "0000000001" + "0000000080" + "01" + "2009" + "0004" + fin },
 				File.ReadAllLines(rep + "med_pat_exp.txt"));
 
 			// Non exportées, au journal : montant non entier (INSTR/ISNUMERIC), administration

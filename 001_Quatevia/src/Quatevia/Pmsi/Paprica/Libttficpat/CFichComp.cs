@@ -402,9 +402,9 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
                                         retour1.Close();
                                     }
                                 }
-                                catch (Exception e)
+                                catch (Exception)
                                 {
-                                    string msg = e.Message;
+                                    throw;
                                 }
                                 finally
                                 {
@@ -502,6 +502,8 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
                     while (rstMed.Read())
                     {
 						nbMed++;
+						noSequence = string.Empty;
+						noSousSequence = string.Empty;
 						// A delay of 10000 days or more is written as 9999 so it fits its
 						// four-digit field.
 						if (Math.Min(9999,Convert.ToInt32(rstMed["DELAI"])) >= 0)
@@ -531,9 +533,8 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
                                 cmd1 = new OleDbCommand(reqRapssAdmin, cnx1);
                                 retour1 = cmd1.ExecuteReader();
 
-                                // When nothing matches, noSequence and noSousSequence keep the
-                                // values of the previous record, because they are declared outside
-                                // the loop.
+                                // When nothing matches, noSequence and noSousSequence stay empty
+                                // and are written as zeros.
                                 if (retour1.Read())
                                 {
                                     noSequence = retour1["NOSEQUENCE"].ToString().PadLeft(4, '0');
@@ -617,7 +618,10 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
 							);
 					}
 				}
-				catch {}
+				catch
+				{
+					throw;
+				}
 				finally
 				{
                     if (rstMed != null) rstMed.Close();
