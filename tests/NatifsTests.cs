@@ -83,6 +83,10 @@ namespace Paprica.Tests
 				"SEJ00000000000000002" + "10012009" + "31012009" + "00002" + "310000001310000002" },
 				File.ReadAllLines(Outils.Wks("SRPSSA.$$$.srt")));
 			Assert.Equal(new[] { "00001", "00001", "00002" }, rapss.Select(l => l.Substring(26, 5)));
+
+			// Une autre année que 2009 : la période finit au dernier jour du mois, 29 février compris
+			Assert.True(t.AppelPAPRICA(tri, 1, "2012"));
+			Assert.Contains("01012012 - 29022012", File.ReadAllText(t.g_FicLog));
 		}
 	}
 }

@@ -1098,7 +1098,8 @@ namespace Etapes
                 sTabFin = sTabFin2009;
             }
             sDateDeb = "0101" + sAnnee;
-            sDateFin = sTabFin[iIndexTrim] + sAnnee;
+            // Other years take the last day of the month from the calendar, 29 February included.
+            sDateFin = (sTabFin != null ? sTabFin[iIndexTrim] : DateTime.DaysInMonth(Convert.ToInt32(sAnnee), iIndexTrim + 1).ToString("00") + (iIndexTrim + 1).ToString("00")) + sAnnee;
         }
         public string CreaFicTriEntree()
         {

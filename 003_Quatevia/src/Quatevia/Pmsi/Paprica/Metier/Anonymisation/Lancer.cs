@@ -48,8 +48,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.Anonymisation
                 indexTrim = 11;
             }
 
-            // Only the year "2009" has an end-of-month table; any other year leaves arrayTrim null
-            // and the lookup below throws NullReferenceException.
+            // Only the year "2009" has an end-of-month table; any other year takes the last day
+            // of the month from the calendar, 29 February included.
             if (annee == "2009")
             {
 
@@ -61,7 +61,7 @@ namespace Quatevia.Pmsi.Paprica.Metier.Anonymisation
             dateDeb = "0101" + annee;
             // Example: indexTrim 1 with annee "2009" gives dateDeb "01012009" and dateFin
             // "28022009"; the period always starts on 1 January.
-            dateFin = arrayTrim[indexTrim] + annee;
+            dateFin = (arrayTrim != null ? arrayTrim[indexTrim] : System.DateTime.DaysInMonth(System.Convert.ToInt32(annee), indexTrim + 1).ToString("00") + (indexTrim + 1).ToString("00")) + annee;
 
         }
     }
