@@ -116,25 +116,25 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfA.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
-            bErr = Regex.IsMatch(oTypeRsfA.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
 
-            bErr = Regex.IsMatch(oTypeRsfA.Sexe, @"^[^1|2|3]");
+            bErr = Regex.IsMatch(oTypeRsfA.Sexe, @"^[1|2|3]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_SEXE);
 
             bErr = Regex.IsMatch(oTypeRsfA.NumEntree, RegexPatterns.NumEntreePattern);
             if (bErr == false)
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
-            bErr = Regex.IsMatch(oTypeRsfA.CodCivilite, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.CodCivilite, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_COD_CIV);
 
-            bErr = Regex.IsMatch(oTypeRsfA.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.NumImmat, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
             // The key is checked against the insured number even when that number already failed
@@ -143,11 +143,11 @@ namespace RsfExport
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
 
-            bErr = Regex.IsMatch(oTypeRsfA.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
 
-            bErr = Regex.IsMatch(oTypeRsfA.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.NumFacture, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
             else // On teste le numéro de facture si le champ respecte le format 
@@ -160,11 +160,11 @@ namespace RsfExport
                 }
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.NatOperation, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.NatOperation, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_NATURE_OP);
 
-            bErr = Regex.IsMatch(oTypeRsfA.NatAssurance, @"^[^0-9]+$");
+            bErr = Regex.IsMatch(oTypeRsfA.NatAssurance, @"^[0-9]+$");
             // When CodPCH is "2", the insurance nature format anomaly is not logged.
             if ((bErr == false) && (oTypeRsfA.CodPCH != "2"))
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_NAT_ASS);
@@ -207,7 +207,7 @@ namespace RsfExport
             if (bIsValidDateNaiss == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_DATNAISS);
 
-            bErr = Regex.IsMatch(oTypeRsfA.RangNaiss, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.RangNaiss, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_RANG_NAISS);
 
@@ -269,7 +269,7 @@ namespace RsfExport
                 }
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotBaseRembPH, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotBaseRembPH, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_BASE_REMB_PH);
@@ -282,7 +282,7 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_TOT_BASE_REMB_PH);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotRembAMOPH, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotRembAMOPH, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_REMB_PH);
@@ -292,7 +292,7 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_TOT_REMB_PH);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotHonFact, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotHonFact, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_HON_FACT);
@@ -302,7 +302,7 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_TOT_HON_FACT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotHonRembAM, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotHonRembAM, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_HON_REMB);
@@ -312,25 +312,25 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_TOT_HON_REMB);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotPartAssOC, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotPartAssOC, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_PART_ASS);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotRembOCpourPH, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotRembOCpourPH, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_REMB_OC_PH);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.TotRembOCpourHon, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.TotRembOCpourHon, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_REMB_OC_HONO);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.MontTotFact, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfA.MontTotFact, @"^[0-9]");
             if (bErr == false)
             {
                 ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_FMT_TOT_FACT_PH);
@@ -341,7 +341,7 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_TOT_FACT_PH);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfA.EtatLiqFact, @"^[^0-1]");
+            bErr = Regex.IsMatch(oTypeRsfA.EtatLiqFact, @"^[0-1]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfA, Prive.RSF.ErreurFormat.ERR_VAL_ETAT_LIQUID);
 
@@ -403,13 +403,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfB.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -421,7 +421,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -433,13 +433,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
@@ -452,11 +452,11 @@ namespace RsfExport
                 }
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.ModTraitement, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.ModTraitement, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_MT);
 
-            bErr = Regex.IsMatch(oTypeRsfB.DiscipPrestat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.DiscipPrestat, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_DMT);
 
@@ -503,7 +503,7 @@ namespace RsfExport
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_COD_ACTE);
 
-            bErr = Regex.IsMatch(oTypeRsfB.Quantite, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.Quantite, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_QTE);
@@ -513,51 +513,51 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_QTE);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfB.JustifExoTM, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.JustifExoTM, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_JUSTI_EXO_TM);
 
-            bErr = Regex.IsMatch(oTypeRsfB.Coefficient, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.Coefficient, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_COEF);
 
-            bErr = Regex.IsMatch(oTypeRsfB.CodPCHFJ, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.CodPCHFJ, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_CPC);
 
-            bErr = Regex.IsMatch(oTypeRsfB.CoefMCOHAD, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.CoefMCOHAD, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_COEF_MCO);
 
-            bErr = Regex.IsMatch(oTypeRsfB.PrixUnit, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.PrixUnit, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_PRIX_UNI);
 
-            bErr = Regex.IsMatch(oTypeRsfB.MontBaseRemb, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.MontBaseRemb, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_MBR);
 
-            bErr = Regex.IsMatch(oTypeRsfB.TxPresta, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.TxPresta, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_TX_REMB);
 
-            bErr = Regex.IsMatch(oTypeRsfB.MontRembAMO, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.MontRembAMO, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB);
 
-            bErr = Regex.IsMatch(oTypeRsfB.MontTotDepense, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.MontTotDepense, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_MONT_TOT_DEP);
 
-            bErr = Regex.IsMatch(oTypeRsfB.MontRembAMC, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.MontRembAMC, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB_AMC);
 
-            bErr = Regex.IsMatch(oTypeRsfB.MontRembNOEMIERet, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.MontRembNOEMIERet, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB_NOEMIE);
 
-            bErr = Regex.IsMatch(oTypeRsfB.NatOpNOEMIERet, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfB.NatOpNOEMIERet, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfB, Prive.RSF.ErreurFormat.ERR_VAL_NAT_OP_REC_NOEMIE);
 
@@ -610,13 +610,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfC.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -628,7 +628,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -640,13 +640,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
@@ -659,15 +659,15 @@ namespace RsfExport
                 }
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.ModTraitement, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.ModTraitement, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_MT);
 
-            bErr = Regex.IsMatch(oTypeRsfC.DiscipPrestat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.DiscipPrestat, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_DMT);
 
-            bErr = Regex.IsMatch(oTypeRsfC.JustifExoTM, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.JustifExoTM, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_JUSTI_EXO_TM);
 
@@ -685,49 +685,49 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_COD_ACTE);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.Quantite, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.Quantite, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_QTE);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfC.Coefficient, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.Coefficient, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_COEF);
 
-            bErr = Regex.IsMatch(oTypeRsfC.Denombrement, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.Denombrement, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_DNBR);
 
-            bErr = Regex.IsMatch(oTypeRsfC.PrixUnit, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.PrixUnit, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_PRIX_UNI);
 
-            bErr = Regex.IsMatch(oTypeRsfC.MontBaseRemb, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.MontBaseRemb, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_MBR);
 
-            bErr = Regex.IsMatch(oTypeRsfC.TxRemboursement, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.TxRemboursement, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_TX_REMB);
 
-            bErr = Regex.IsMatch(oTypeRsfC.MontRembAMO, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.MontRembAMO, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB);
 
-            bErr = Regex.IsMatch(oTypeRsfC.MontHonoraire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.MontHonoraire, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_MONT_HON);
 
-            bErr = Regex.IsMatch(oTypeRsfC.MontRembAMC, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.MontRembAMC, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB_AMC);
 
-            bErr = Regex.IsMatch(oTypeRsfC.MontRembNOEMIERet, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.MontRembNOEMIERet, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_FMT_MONT_REMB_NOEMIE);
 
-            bErr = Regex.IsMatch(oTypeRsfC.NatOpNOEMIERet, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfC.NatOpNOEMIERet, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfC, Prive.RSF.ErreurFormat.ERR_VAL_NAT_OP_REC_NOEMIE);
 
@@ -774,13 +774,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfP.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -792,7 +792,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -804,13 +804,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
@@ -830,33 +830,33 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_VAL_DATDEB_SEJOUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.CodRefLPP, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.CodRefLPP, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_COD_LPP);
 
-            bErr = Regex.IsMatch(oTypeRsfP.Quantite, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.Quantite, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_QTE);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfP.TarRefLPP, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.TarRefLPP, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_TAR_REF_LPP);
 
-            bErr = Regex.IsMatch(oTypeRsfP.MontTotFact, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.MontTotFact, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_TOT_FACT);
 
-            bErr = Regex.IsMatch(oTypeRsfP.PrixUnit, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.PrixUnit, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_PRIX_ACHAT_UNIT);
 
-            bErr = Regex.IsMatch(oTypeRsfP.MontUnitEcartIndemn, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.MontUnitEcartIndemn, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_MONT_UNIT_ECART_INDEM);
 
-            bErr = Regex.IsMatch(oTypeRsfP.MontTotEcartIndemn, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfP.MontTotEcartIndemn, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfP, Prive.RSF.ErreurFormat.ERR_FMT_MONT_TOT_ECART_INDEM);
 
@@ -894,13 +894,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfH.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -912,7 +912,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -924,13 +924,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
@@ -950,33 +950,33 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_VAL_DATDEB_SEJOUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.CodUCD, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.CodUCD, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_COD_UCD);
 
-            bErr = Regex.IsMatch(oTypeRsfH.Coefficient, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.Coefficient, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_COEF_FRACT);
 
-            bErr = Regex.IsMatch(oTypeRsfH.PrixUnit, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.PrixUnit, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_PRIX_ACHAT_UNIT);
 
-            bErr = Regex.IsMatch(oTypeRsfH.MontUnitEcartIndemn, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.MontUnitEcartIndemn, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_MONT_UNIT_ECART_INDEM);
 
-            bErr = Regex.IsMatch(oTypeRsfH.MontTotEcartIndemn, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.MontTotEcartIndemn, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_MONT_TOT_ECART_INDEM);
 
-            bErr = Regex.IsMatch(oTypeRsfH.Quantite, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.Quantite, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_VAL_QTE);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfH.MontTotFact, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfH.MontTotFact, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfH, Prive.RSF.ErreurFormat.ERR_FMT_TOT_FACT);
 
@@ -1014,13 +1014,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfM.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -1032,7 +1032,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -1044,13 +1044,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
@@ -1063,11 +1063,11 @@ namespace RsfExport
                 }
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.ModTraitement, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.ModTraitement, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_VAL_MT);
 
-            bErr = Regex.IsMatch(oTypeRsfM.DiscipPrestat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.DiscipPrestat, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_DMT);
 
@@ -1087,16 +1087,16 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_VAL_CCAM);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfM.ExtDocumentaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.ExtDocumentaire, @"^[0-9]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_VAL_EXT_DOC);
 
             // Activity is tested with the range 0-4, not 0-9 like the other numeric codes.
-            bErr = Regex.IsMatch(oTypeRsfM.Activite, @"^[^0-4]");
+            bErr = Regex.IsMatch(oTypeRsfM.Activite, @"^[0-4]");
             if (bErr == false)
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_VAL_ACTIVITE);
 
-            bErr = Regex.IsMatch(oTypeRsfM.Phase, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfM.Phase, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfM, Prive.RSF.ErreurFormat.ERR_FMT_PHASE);
@@ -1250,13 +1250,13 @@ namespace RsfExport
         {
             bool bErr = false;
 
-            bErr = Regex.IsMatch(oTypeRsfI.NumFINESSJur, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfI.NumFINESSJur, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_JUR);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfI.NumFINESSEtab, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfI.NumFINESSEtab, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FINESS_GEO);
@@ -1268,7 +1268,7 @@ namespace RsfExport
                 ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_NUM_ENT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfI.NumImmat, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfI.NumImmat, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_IMMAT);
@@ -1280,13 +1280,13 @@ namespace RsfExport
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_VAL_CLE_IMMAT);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfI.RangBeneficiaire, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfI.RangBeneficiaire, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_RANG);
             }
 
-            bErr = Regex.IsMatch(oTypeRsfI.NumFacture, @"^[^0-9]");
+            bErr = Regex.IsMatch(oTypeRsfI.NumFacture, @"^[0-9]");
             if (bErr == false)
             {
                  ErreurRsf(oTypeRsfI, Prive.RSF.ErreurFormat.ERR_FMT_NUM_FAC);
