@@ -268,12 +268,12 @@ namespace CursorHolder
 							if (typeLigne == StringDecoder.ac("QQA="))
 							{
 								sortie.WriteLine(ligne.Substring(18));
+								cleCourante = ligne.Substring(0, 18);
 							}
 						}
-						else if (typeLigne == StringDecoder.ac("QQA="))
+						else if (typeLigne != StringDecoder.ac("QQA="))
 						{
 							sortie.WriteLine(ligne.Substring(18));
-							cleCourante = ligne.Substring(0, 18);
 						}
 					}
 				}
