@@ -95,61 +95,71 @@ namespace DateRecordFiltering
                     {
                         // On compte le nb de lignes total du fichier a traiter
                         intNbLignesTraitees++;
-                        if (strDataLine.Length == 0)
+                        try
                         {
-                            intNbLignesVides++;
-                        }
-                        else if (arrayKeysActive.Contains(strDataLine.Substring(0, 3)))
-                        {
-                            // Récupére la date d'activation
-                            dtkeyActivation = new DateTime(Convert.ToInt32(strDataLine.Substring(174, 4)), Convert.ToInt32(strDataLine.Substring(172, 2)), Convert.ToInt32(strDataLine.Substring(170, 2)));
-                            if (dtkeyActivation < STARTDATEPMSIMOD)
+                            if (strDataLine.Length == 0)
                             {
-                                if (ConvertirLigne(strDataLine, out strLigneConvertie) == ProcessOutcome.Completed)
+                                intNbLignesVides++;
+                            }
+                            else if (arrayKeysActive.Contains(strDataLine.Substring(0, 3)))
+                            {
+                                // Récupére la date d'activation
+                                dtkeyActivation = new DateTime(Convert.ToInt32(strDataLine.Substring(174, 4)), Convert.ToInt32(strDataLine.Substring(172, 2)), Convert.ToInt32(strDataLine.Substring(170, 2)));
+                                if (dtkeyActivation < STARTDATEPMSIMOD)
                                 {
-                                    myFileWriterRsa.WriteLine(strLigneConvertie);
+                                    if (ConvertirLigne(strDataLine, out strLigneConvertie) == ProcessOutcome.Completed)
+                                    {
+                                        myFileWriterRsa.WriteLine(strLigneConvertie);
+                                        // On compte le nb de lignes generees sur le fichier de sortie
+                                        intNbLignesGenereees++;
+                                    }
+                                    else
+                                    {
+                                        myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
+                                            + StringDecoder.ac("IAA6ACAAZQByAHIAZQB1AHIAIABkAGUAIABmAG8AcgBtAGEAdAAgAFsA")
+                                            + strDataLine + StringDecoder.ac("XQA="));
+                                        intNbLignesInValids++;
+                                    }
+                                }
+                                else
+                                {
+                                    myFileWriterRsa.WriteLine(strDataLine);
                                     // On compte le nb de lignes generees sur le fichier de sortie
                                     intNbLignesGenereees++;
                                 }
-                                else
+                            }
+                            else if (arrayKeysOld.Contains(strDataLine.Substring(0, 3)))
+                            {
+                                // Récupére la date d'activation
+                                dtkeyActivation = new DateTime(Convert.ToInt32(strDataLine.Substring(174, 4)), Convert.ToInt32(strDataLine.Substring(172, 2)), Convert.ToInt32(strDataLine.Substring(170, 2)));
+                                if (dtkeyActivation >= STARTDATEPMSIMOD)
                                 {
                                     myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
                                         + StringDecoder.ac("IAA6ACAAZQByAHIAZQB1AHIAIABkAGUAIABmAG8AcgBtAGEAdAAgAFsA")
                                         + strDataLine + StringDecoder.ac("XQA="));
                                     intNbLignesInValids++;
                                 }
-                            }
-                            else
-                            {
-                                myFileWriterRsa.WriteLine(strDataLine);
-                                // On compte le nb de lignes generees sur le fichier de sortie
-                                intNbLignesGenereees++;
+                                else
+                                {
+                                    myFileWriterRsa.WriteLine(strDataLine);
+                                    // On compte le nb de lignes generees sur le fichier de sortie
+                                    intNbLignesGenereees++;
+                                }
                             }
                         }
-                        else if (arrayKeysOld.Contains(strDataLine.Substring(0, 3)))
+                        catch (Exception)
                         {
-                            // Récupére la date d'activation
-                            dtkeyActivation = new DateTime(Convert.ToInt32(strDataLine.Substring(174, 4)), Convert.ToInt32(strDataLine.Substring(172, 2)), Convert.ToInt32(strDataLine.Substring(170, 2)));
-                            if (dtkeyActivation >= STARTDATEPMSIMOD)
-                            {
-                                myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
-                                    + StringDecoder.ac("IAA6ACAAZQByAHIAZQB1AHIAIABkAGUAIABmAG8AcgBtAGEAdAAgAFsA")
-                                    + strDataLine + StringDecoder.ac("XQA="));
-                                intNbLignesInValids++;
-                            }
-                            else
-                            {
-                                myFileWriterRsa.WriteLine(strDataLine);
-                                // On compte le nb de lignes generees sur le fichier de sortie
-                                intNbLignesGenereees++;
-                            }
+                            myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
+                                + StringDecoder.ac("IAA6ACAAZQByAHIAZQB1AHIAIABkAGUAIABmAG8AcgBtAGEAdAAgAFsA")
+                                + strDataLine + StringDecoder.ac("XQA="));
+                            intNbLignesInValids++;
                         }
                         strDataLine = myFileReader.ReadLine();
                     }
                 }
                 catch (Exception)
                 {
-                    myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
+                    if (myFileLog != null) myFileLog.WriteLine(StringDecoder.ac("") + intNbLignesTraitees.ToString()
                         + StringDecoder.ac("IAA6ACAAZQByAHIAZQB1AHIAIABkAGUAIABmAG8AcgBtAGEAdAAgAFsA")
                         + strDataLine + StringDecoder.ac("XQA="));
                     intNbLignesInValids++;
