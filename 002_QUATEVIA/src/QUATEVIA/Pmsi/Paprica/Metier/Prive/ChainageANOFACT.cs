@@ -598,6 +598,19 @@ namespace Quatevia.Pmsi.Paprica.Metier.Prive
                                 // Ecriture dans le fichier anonyme
                                 FichierAnonyme.WriteLine(Resultat);
                                 break;
+                            case "L":
+                                // Type L keeps the five act slots without the day of each act
+                                // date.
+                                Resultat = Resultat + Ligne.Substring(43, 3);
+                                Resultat = Resultat + Ligne.Substring(55, 5);
+                                Resultat = Resultat + Ligne.Substring(62, 16);
+                                Resultat = Resultat + Ligne.Substring(80, 16);
+                                Resultat = Resultat + Ligne.Substring(98, 16);
+                                Resultat = Resultat + Ligne.Substring(116, 16);
+                                Resultat = Resultat + Ligne.Substring(134, 16);
+                                // Ecriture dans le fichier anonyme
+                                FichierAnonyme.WriteLine(Resultat);
+                                break;
                         } // Fin du switch(Type)
                     } // Fin du if(Type=="A")
                 } // Fin du while
