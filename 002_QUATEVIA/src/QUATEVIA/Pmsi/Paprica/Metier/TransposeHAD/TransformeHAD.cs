@@ -271,8 +271,8 @@ namespace Quatevia.Pmsi.Paprica.Metier.TransposeHAD
                 // the common part.
                 sLigneOut += sLigneIn.Substring(182, LG_DAS);
 
-                // Copies four 8-character slots starting at 150, which is the 2-digit counter
-                // prefix followed by 30 characters.
+                // Copies the 32 characters that follow the counters at 148 and 149. They land at
+                // 150 in the output too, so the stay date stays at 170 as in the old layout.
                 sLigneOut += sLigneIn.Substring(150, LG_DAS * 4);
 
                 iNbSS = Convert.ToInt32(sLigneIn.Substring(148, 1));
