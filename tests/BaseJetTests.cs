@@ -88,6 +88,17 @@ namespace Paprica.Tests
 			string[] rejets = File.ReadAllLines(rep + "med_ansi.log.txt");
 			Assert.Single(rejets);
 			Assert.EndsWith(File.ReadAllLines(Outils.Donnee("med.txt"))[5], rejets[0]);
+
+			// Février 2012, bissextile : l'administration du 29/02 est dans la période
+			string l2 = Outils.Lignes("med.txt")[1], sej = "SEJ00000000000000001";
+			File.WriteAllLines(rep + "nosej_test.txt", new[] { sej + "00001" + "01022012" });
+			File.WriteAllLines(sseq, new[] { sej + "00001" + "0001" + "0001" + "0102201229022012" });
+			File.WriteAllLines(med, new[] { l2.Substring(0, 11) + sej + l2.Substring(31, 10) + "2902201229022012" + l2.Substring(57) });
+			Assert.Equal(0, fc.CreerTabCor(rep + "nosej_test.txt", Fmt("nosej_noseq.fmt"), rep));
+			Assert.Equal(0, fc.Creer_RAPSS_Admin(sseq, Fmt("rapss_nosej_sseq.fmt"), rep));
+			Assert.Equal(0, fc.tt_MED(Outils.Finess, "2012", "2", med, Fmt("med_pat.fmt"), rep));
+			Assert.Equal("310000001" + "06" + "2012" + "02" + "00001" + "0001" + "0001" + "000001" + "9000002  " + "0000000001" + "0000000080" + "02" + "2012" + "0028" + fin,
+				Assert.Single(File.ReadAllLines(rep + "med_pat_exp.txt")));
 		}
 	}
 }

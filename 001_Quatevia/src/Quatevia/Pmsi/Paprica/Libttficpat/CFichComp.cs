@@ -315,9 +315,9 @@ namespace Quatevia.Pmsi.Paprica.Libttficpat
                                     mMonth = 12;
                                 }
                                 // The last day of the period as YYYYMMDD, for example annee 2009
-                                // with per 03 gives 20090331. February is always 28, so
-                                // administrations on 29 February of a leap year are removed.
-                                dateFin = annee + monthsDay[mMonth-1];
+                                // with per 03 gives 20090331. February ends on the 29th in a leap
+                                // year.
+                                dateFin = annee + (mMonth == 2 && DateTime.IsLeapYear(Convert.ToInt32(annee)) ? "0229" : monthsDay[mMonth-1]);
 								string sqlreq = "DELETE * FROM MED_PAT_EXP WHERE (DATEDEB<>'01/05/1968') AND ";
 								// Dates are reversed to YYYYMMDD before comparing numerically, for
 								// example 15/03/2009 becomes 20090315; marker rows are excluded
