@@ -130,7 +130,7 @@ namespace DataExport
 							strW = strW + strRSF.Substring(43, 3);
 							strW = strW + strRSF.Substring(55, 5);
 							strW = strW + strRSF.Substring(62, 16);
-							strW = strW + strRSF.Substring(81, 16);
+							strW = strW + strRSF.Substring(80, 16);
 							strW = strW + strRSF.Substring(98, 16);
 							strW = strW + strRSF.Substring(116, 16);
 							strW = strW + strRSF.Substring(134, 16);
